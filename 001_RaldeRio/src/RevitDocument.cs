@@ -68,11 +68,10 @@ namespace RaldeRio
 		public List<View> GetViewLegends()
 		{
 			List<View> result = new List<View>();
-			ElementCategoryFilter catViewFilter = new ElementCategoryFilter(BuiltInCategory.OST_Schedules);
+			ElementCategoryFilter catViewFilter = new ElementCategoryFilter(BuiltInCategory.OST_Views);
 			FilteredElementCollector filterViews = new FilteredElementCollector(InnerDocument);
 			filterViews = filterViews.WherePasses(catViewFilter);
-			// Legends are searched in the schedules category here; only views in that category
-			// with ViewType Legend are returned.
+			// Legends are views; only views with ViewType Legend are returned.
 			result = filterViews
 				.OfType<View>()
 				.Where(p => p.ViewType == ViewType.Legend)

@@ -3,7 +3,6 @@ using Autodesk.Revit;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using RaldeRio.Functions;
 using RaldeRio.Revit;
 
 namespace FamilyDownloaderPlugin

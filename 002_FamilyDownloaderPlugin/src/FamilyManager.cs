@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using RaldeRio.Revit;
-using FamilyDownloaderPlugin.Properties;
 using RaldeRio;
 
 namespace FamilyDownloaderPlugin

@@ -145,7 +145,7 @@ namespace FamilyDownloaderPlugin
         ElementCreationStatus ecs = ImportFamily(current);
         if (!ecs.IsSuccesfull())
         {
-          RevitApplication.ShowMessage(ecs.ErrorMessage);
+          RevitApplication.ShowMessage(ecs.ErrorMessage, false);
         }
         else
         {
@@ -200,7 +200,7 @@ namespace FamilyDownloaderPlugin
               // family; this path does not show it, while the insert button does.
               if (ecs.ErrorMessage != "Software problem")
               {
-                RevitApplication.ShowMessage(ecs.ErrorMessage);
+                RevitApplication.ShowMessage(ecs.ErrorMessage, false);
               }
             }
             else
@@ -584,7 +584,7 @@ namespace FamilyDownloaderPlugin
             }
             else
             {
-              ecs.Status = CreationStatus.CreationError;
+              ecs.Status = CreationStatus.Error;
               ecs.ErrorMessage = "Software problem";
               tr.RollBack();
               return ecs;
@@ -593,16 +593,16 @@ namespace FamilyDownloaderPlugin
         }
 
         ecs.ElementObject = fam;
-        ecs.Status = CreationStatus.Succesfull;
+        ecs.Status = CreationStatus.Success;
       }
       catch (Autodesk.Revit.Exceptions.FileNotFoundException ex)
       {
-        ecs.Status = CreationStatus.CreationError;
+        ecs.Status = CreationStatus.Error;
         ecs.ErrorMessage = ApplicationFamilyDownloaderPlugin.GetResourceString("ErrorFileNotFound", ex.Message);
       }
       catch (Exception ex)
       {
-        ecs.Status = CreationStatus.CreationError;
+        ecs.Status = CreationStatus.Error;
         ecs.ErrorMessage = ApplicationFamilyDownloaderPlugin.GetResourceString("ErrorImportFamilyFail", ex.Message);
       }
       return ecs;

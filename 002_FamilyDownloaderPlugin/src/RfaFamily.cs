@@ -4,11 +4,9 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Net;
 using System.IO;
-using RaldeRio.Controls;
 using RaldeRio;
 using System.Web;
 using System.Drawing;
-using RaldeRio.Extensions;
 using RaldeRio.Revit;
 
 namespace FamilyDownloaderPlugin
@@ -148,8 +146,8 @@ namespace FamilyDownloaderPlugin
                 this.IsDynamic = node.Attributes["IsDynamic"].Value == "True" ? true : false;
                 this.HasAttachment = node.Attributes["Attachment"].Value == "True" ? true : false;
                 this.Uploader = node.Attributes["Uploader"].Value;
-                this.DateUploaded = DateTime.Parse(node.Attributes["DateUploaded"].Value);
-                this.DateDownloaded = DateTime.Parse(node.Attributes["DateDownloaded"].Value);
+                this.DateUploaded = DateTime.ParseExact(node.Attributes["DateUploaded"].Value, "dd.MM.yyyy HH\\:mm", System.Globalization.CultureInfo.InvariantCulture);
+                this.DateDownloaded = DateTime.ParseExact(node.Attributes["DateDownloaded"].Value, "dd.MM.yyyy HH\\:mm", System.Globalization.CultureInfo.InvariantCulture);
                 this.Manufacturer = node.Attributes["Manufacturer"].Value;
                 if (!this.CreateFolders(true)) throw new Exception("ErrorCreatingFolders");
             }
@@ -366,7 +364,7 @@ namespace FamilyDownloaderPlugin
 
                 if (!exists)
                 {
-                    FileInfo fi = new FileInfo(manager.OperatingFolder + "\\A" + ID.ToString() + ".xml");
+                    FileInfo fi = new FileInfo(manager.OperatingFolder + "\\A" + ID.ToString() + ".XML");
                     if (System.IO.File.Exists(outputfolder + "\\A" + ID.ToString() + ".xml"))
                         System.IO.File.Delete(outputfolder + "\\A" + ID.ToString() + ".xml");
                     fi.MoveTo(outputfolder + "\\A" + ID.ToString() + ".xml");
@@ -398,7 +396,7 @@ namespace FamilyDownloaderPlugin
                     result = true;
                 }
 
-                if (!File.Exists(Location + "\\A" + ID.ToString() + ".rfa") || !File.Exists(Location + "\\" + ThumbnailFile)) //Pokud chybí rfa nebo thumbnail, stáhne se to nově
+                if (!File.Exists(Location + "\\A" + ID.ToString() + ".RFA") || !File.Exists(Location + "\\" + ThumbnailFile)) //Pokud chybí rfa nebo thumbnail, stáhne se to nově
                 {
                     result = false;
                     if (this.DownloadFiles(outputfolder))
@@ -486,8 +484,8 @@ namespace FamilyDownloaderPlugin
         {
             try
             {
-                if (System.IO.File.Exists(Location + "\\" + DefinitionFile))
-                    System.IO.File.Delete(Location + "\\" + DefinitionFile);
+                if (System.IO.File.Exists(Location + "\\" + FamilyFile))
+                    System.IO.File.Delete(Location + "\\" + FamilyFile);
             }
             catch { }
             try

@@ -79,6 +79,8 @@ namespace ScaleMinerPlugin
         {
             ApplicationName = "ScaleMinerPlugin";
             base.OnStartup(application);
+            LocalizationManager = RevitApplication.LocalizationManager;
+            HelpUrl = RevitApplication.HelpUrl = GetResourceString("HelpUrl");
             // Resolved only after base.OnStartup has run; if localization is still unset here, the
             // title becomes the placeholder text.
             ApplicationTitle = GetResourceString("ProjectTitle");
@@ -327,7 +329,7 @@ namespace ScaleMinerPlugin
             }
 
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
-            LocalizationManager = new ResourceManager(appResourceNamespace, executingAssembly);
+            LocalizationManager = RevitApplication.LocalizationManager = new ResourceManager(appResourceNamespace, executingAssembly);
             SetPluginWorkingPath(executingAssembly.Location);
             // The working folder is set only when the assembly path is non-empty.
             if (PluginWorkingPath.NotEmpty())
@@ -339,7 +341,7 @@ namespace ScaleMinerPlugin
             ApplicationTitle = GetResourceString("ProjectTitle");
             // paramDict must contain "HelpUrl". The lookup sits outside the try, so a missing key
             // escapes as an exception.
-            HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
+            HelpUrl = RevitApplication.HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
 
             // add document opened, created and saving-as events
             application.ControlledApplication.DocumentOpened += ControlledApplication_DocumentOpened;

@@ -140,13 +140,14 @@ namespace ScaleMinerPlugin
                 }
                 else
                 {
-                    // A model with no path gets an entry with an empty FullName here, and Save
-                    // skips that entry.
+                    // A model with no path gets an entry kept by its title in NewProjects until
+                    // it is saved, as SetSettingsForDocument does.
                     DocumentSettingInfo newSetting = new DocumentSettingInfo();
                     newSetting.FullName = document.PathName;
+                    newSetting.ProjectTitle = document.Title;
                     newSetting.ParameterName = paramForm.SelectedParameter.Name;
                     CurrentSettings = newSetting;
-                    DocumentSettings.Add(newSetting);
+                    if (document.PathName.NotEmpty()) DocumentSettings.Add(newSetting); else NewProjects.Add(newSetting);
                 }
             }
             return parameter;

@@ -246,8 +246,8 @@ namespace RaldeRio.Revit
 			RegistryKey key3 = Microsoft.Win32.Registry.CurrentUser;
 			using (RegistryKey key = key3.OpenSubKey(@"Keyboard Layout\Preload"))
 			{
-				// Opening the Preload key returns null if it is missing, which would throw here.
-				string[] nazvyHodnot = key.GetValueNames();
+				// Opening the Preload key returns null if it is missing: then no layout is listed.
+				string[] nazvyHodnot = key == null ? new string[0] : key.GetValueNames();
 				foreach (string nazevHodnoty in nazvyHodnot)
 				{
 					var hodnota = key.GetValue(nazevHodnoty).ToString();

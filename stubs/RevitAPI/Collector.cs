@@ -1,0 +1,82 @@
+// Stand-in for Autodesk Revit's API: element filters and the collector, which narrows itself in place as Revit's does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public abstract partial class ElementFilter
+    {
+        protected ElementFilter(bool inverted) { Inverted = inverted; }
+
+        public bool Inverted { get; private set; }
+
+        public bool PassesFilter(Element element) { return Passes(element) != Inverted; }
+        public bool PassesFilter(Document document, ElementId id) { var element = document.GetElement(id); return element != null && PassesFilter(element); }
+
+        internal abstract bool Passes(Element element);
+    }
+
+    public partial class ElementCategoryFilter : ElementFilter
+    {
+        readonly ElementId categoryId;
+
+        public ElementCategoryFilter(BuiltInCategory category) : this(new ElementId(category), false) { }
+        public ElementCategoryFilter(BuiltInCategory category, bool inverted) : this(new ElementId(category), inverted) { }
+        public ElementCategoryFilter(ElementId categoryId) : this(categoryId, false) { }
+        public ElementCategoryFilter(ElementId categoryId, bool inverted) : base(inverted) { this.categoryId = categoryId; }
+
+        internal override bool Passes(Element element) { return element.Category != null && element.Category.Id == categoryId; }
+    }
+
+    public partial class ElementClassFilter : ElementFilter
+    {
+        readonly Type type;
+
+        public ElementClassFilter(Type type) : this(type, false) { }
+        public ElementClassFilter(Type type, bool inverted) : base(inverted) { this.type = type; }
+
+        internal override bool Passes(Element element) { return type.IsInstanceOfType(element); }
+    }
+
+    public partial class LogicalOrFilter : ElementFilter
+    {
+        readonly ElementFilter[] filters;
+
+        public LogicalOrFilter(ElementFilter filter1, ElementFilter filter2) : base(false) { filters = new[] { filter1, filter2 }; }
+
+        internal override bool Passes(Element element) { return filters.Any(f => f.PassesFilter(element)); }
+    }
+
+    public partial class FilteredElementCollector : IEnumerable<Element>
+    {
+        List<Element> elements;
+
+        public FilteredElementCollector(Document document) { elements = document.elements.ToList(); }
+
+        /// <summary>Elements that the view shows: those it owns, and in model views the model elements.</summary>
+        public FilteredElementCollector(Document document, ElementId viewId)
+        {
+            var view = (View)document.GetElement(viewId);
+            elements = document.elements.Where(e => e.OwnerViewId == viewId || (view.ShowsModel && e.OwnerViewId == ElementId.InvalidElementId && !(e is ElementType) && !(e is View) && e.Category != null)).ToList();
+        }
+
+        public FilteredElementCollector WherePasses(ElementFilter filter) { elements = elements.Where(filter.PassesFilter).ToList(); return this; }
+        public FilteredElementCollector OfClass(Type type) { return WherePasses(new ElementClassFilter(type)); }
+        public FilteredElementCollector OfCategory(BuiltInCategory category) { return WherePasses(new ElementCategoryFilter(category)); }
+        public FilteredElementCollector OfCategoryId(ElementId categoryId) { return WherePasses(new ElementCategoryFilter(categoryId)); }
+        public FilteredElementCollector WhereElementIsElementType() { elements = elements.Where(e => e is ElementType).ToList(); return this; }
+        public FilteredElementCollector WhereElementIsNotElementType() { elements = elements.Where(e => !(e is ElementType)).ToList(); return this; }
+        public FilteredElementCollector Excluding(ICollection<ElementId> ids) { elements = elements.Where(e => !ids.Contains(e.Id)).ToList(); return this; }
+
+        public IList<Element> ToElements() { return elements.ToList(); }
+        public ICollection<ElementId> ToElementIds() { return elements.Select(e => e.Id).ToList(); }
+        public Element FirstElement() { return elements.FirstOrDefault(); }
+        public ElementId FirstElementId() { return elements.Select(e => e.Id).FirstOrDefault(); }
+        public int GetElementCount() { return elements.Count; }
+
+        public IEnumerator<Element> GetEnumerator() { return elements.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+}

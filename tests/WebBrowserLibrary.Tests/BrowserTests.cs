@@ -1,0 +1,145 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WebBrowserLibrary.Tests
+{
+    /// <summary>
+    /// The catalogue stand-in over a folder holding one family item, A1; this process reaches it as its http_proxy.
+    /// </summary>
+    public sealed class Catalog : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "catalog-" + Guid.NewGuid().ToString("N"));
+        private readonly Process server;
+
+        public Catalog()
+        {
+            Directory.CreateDirectory(Folder);
+            File.WriteAllText(Path.Combine(Folder, "A1.xml"), "<family id=\"1\" />");
+            File.WriteAllText(Path.Combine(Folder, "A1.rfa"), "family");
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", $"\"{typeof(CatalogServer.Program).Assembly.Location}\" \"{Folder}\" {port}") { UseShellExecute = false, RedirectStandardOutput = true });
+            server.StandardOutput.ReadLine();
+            server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    public class BrowserTests : IClassFixture<Catalog>
+    {
+        private readonly string folder;
+        private int messageBoxes;
+
+        public BrowserTests(Catalog catalog)
+        {
+            folder = Path.Combine(catalog.Folder, Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+        }
+
+        /// <summary>
+        /// Opens the catalogue dialog on a UI thread of its own and acts as its user: each tick hands the open dialog to the
+        /// next step, and closes (and counts) message boxes; the download dialog is left to finish.
+        /// </summary>
+        private bool Show(Browser browser, Browser.ApplicationType type, string url, string language, out Browser.FileInfo file, params Action<WebForm>[] steps)
+        {
+            Browser.FileInfo info = new Browser.FileInfo();
+            bool result = false;
+            Thread ui = new Thread(() => {
+                int step = 0, ticks = 0;
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 }) {
+                    timer.Tick += (s, e) => {
+                        Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
+                        if (top == null || top is DownloadForm)
+                            return;
+                        if (++ticks > 100 || !(top is WebForm)) {
+                            messageBoxes += top is WebForm ? 0 : 1;
+                            top.Close();
+                        } else if (step < steps.Length) {
+                            steps[step++]((WebForm)top);
+                        }
+                    };
+                    timer.Start();
+                    result = browser.ShowWebBrowser(type, folder, url, language, 800, 600, ref info);
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ui.Join();
+            file = info;
+            return result;
+        }
+
+        /// <summary>
+        /// Follows a link of the page shown, as a click on it does.
+        /// </summary>
+        private static void Click(WebForm form, string link)
+        {
+            form.Controls.OfType<WebBrowser>().First().Navigate(new Uri(new Uri(form.CurrentUrl), link));
+        }
+
+        [Fact]
+        public void A_clicked_item_is_downloaded_and_its_page_is_remembered()
+        {
+            Browser browser = new Browser(null, null);
+            string page = null;
+            Assert.True(Show(browser, Browser.ApplicationType.FamilyDownloader, "http://www.familyportal.example", "en", out Browser.FileInfo file,
+                f => { page = f.CurrentUrl; Click(f, "file.asp?blk=A1"); }));
+            Assert.Equal(Path.Combine(folder, "A1.XML"), Path.GetFullPath(file.FileFullPath));
+            Assert.Equal("<family id=\"1\" />", File.ReadAllText(file.FileFullPath));
+            Assert.Equal(page, browser.LastUrl);
+        }
+
+        [Theory]
+        [InlineData(Browser.ApplicationType.AUTOCAD, null, "en", "http://www.block-catalog.example/catalog_en/app.asp?fo=DWG&app=")]
+        [InlineData(Browser.ApplicationType.INVENTOR, "http://www.block-catalog.example/", "cs", "http://www.block-catalog.example/catalog/app.asp?fo=IPT&app=")]
+        [InlineData(Browser.ApplicationType.REVIT, "http://www.catalog-host.example", "de", "http://www.catalog-host.example/catalog_de/app.asp?fo=RFA&app=")]
+        [InlineData(Browser.ApplicationType.FamilyDownloader, "http://www.familyportal.example", "en", "http://www.familyportal.example/catalog_en/app.asp?fo=RFA&app=")]
+        public void The_home_address_follows_the_application_and_language(Browser.ApplicationType type, string url, string language, string expected)
+        {
+            string home = null;
+            Assert.False(Show(new Browser(null, null), type, url, language, out Browser.FileInfo file, f => { home = f.CurrentUrl; f.Close(); }));
+            Assert.Null(file.FileFullPath);
+            Assert.Matches("^" + Regex.Escape(expected) + "[0-9]{10,11}$", home);
+            // The app value carries the day of year at positions set by its first digit.
+            string app = home.Substring(expected.Length);
+            string day = app[0] % 2 == 0 ? "" + app[3] + app[5] + app[9] : "" + app[1] + app[4] + app[7];
+            Assert.Equal(DateTime.Today.DayOfYear.ToString("000"), day);
+        }
+
+        [Fact]
+        public void A_remembered_address_with_a_category_is_opened_as_saved()
+        {
+            Browser browser = new Browser(null, null) { LastUrl = "http://www.familyportal.example/catalog_en/app.asp?fo=RFA&app=1234567890&cat=7" };
+            string opened = null;
+            Assert.False(Show(browser, Browser.ApplicationType.FamilyDownloader, "http://www.familyportal.example", "en", out Browser.FileInfo file, f => { opened = f.CurrentUrl; f.Close(); }));
+            Assert.Equal(browser.LastUrl, opened);
+        }
+
+        [Fact]
+        public void A_link_outside_the_download_folder_or_a_failed_download_leaves_no_file()
+        {
+            Assert.False(Show(new Browser(null, null), Browser.ApplicationType.FamilyDownloader, "http://www.familyportal.example", "en", out Browser.FileInfo file,
+                f => Click(f, "file.asp?blk=../../x"), f => Click(f, "file.asp?blk=A404"), f => f.Close()));
+            Assert.Equal(1, messageBoxes);
+            Assert.Empty(Directory.GetFiles(folder));
+            Assert.False(File.Exists(Path.GetFullPath(Path.Combine(folder, "../../x.XML"))));
+        }
+    }
+}
