@@ -1122,7 +1122,7 @@ namespace RevitSeltavel
                 catch (Exception e)
                 {
                     viewCreationResult.Exception = e;
-                    viewCreationResult.Status = CreationStatus.Failed;
+                    viewCreationResult.Status = CreationStatus.Error;
                     trans.RollBack();
                     TaskDialog.Show(SeltavelApplication.GetResourceString("LegendCreationError"), "ViewLegend: " + e.Message);
                 }
@@ -1275,7 +1275,7 @@ namespace RevitSeltavel
                 catch (Exception e)
                 {
                     result.Exception = e;
-                    result.Status = CreationStatus.Failed;
+                    result.Status = CreationStatus.Error;
                     trans.RollBack();
                     TaskDialog.Show(SeltavelApplication.GetResourceString("LegendCreationError"), "Schedule: " + e.Message);
                 }
@@ -1322,7 +1322,7 @@ namespace RevitSeltavel
                 catch (Exception ex)
                 {
                     viewCreationResult.Exception = ex;
-                    viewCreationResult.Status = CreationStatus.Failed;
+                    viewCreationResult.Status = CreationStatus.Error;
                     trans.RollBack();
                     TaskDialog.Show(SeltavelApplication.GetResourceString("LegendCreationError"), "ViewvSheet: " + ex.Message);
                 }
@@ -1480,7 +1480,7 @@ namespace RevitSeltavel
             {
                 fieldorder.Insert(0, baseFilterField.FieldId);
             }
-            if (fieldorder.Any(p => p.IntegerValue == SelectedFilterByParameter.FieldID) == false)
+            if (UseFiltering && fieldorder.Any(p => p.IntegerValue == SelectedFilterByParameter.FieldID) == false)
             {
                 fieldorder.Insert(0, new ScheduleFieldId(SelectedFilterByParameter.FieldID));
             }

@@ -165,6 +165,8 @@ namespace RevitSeltavel
             // The name must be set before base.OnStartup, which runs with this value in place.
             ApplicationName = "RevitSeltavel";
             base.OnStartup(application);
+            LocalizationManager = RevitApplication.LocalizationManager;
+            HelpUrl = RevitApplication.HelpUrl = GetResourceString("HelpUrl");
             // Resolved after base.OnStartup; if the manager or culture is still unset, the title
             // becomes the "#Resouce(ProjectTitle)!" marker.
             ApplicationTitle = GetResourceString("ProjectTitle");
@@ -263,7 +265,7 @@ namespace RevitSeltavel
             Assembly currentAssembly = Assembly.GetExecutingAssembly();
             // The resources are read from this assembly under the namespace the caller passes in;
             // a wrong namespace only shows up later as marker strings.
-            LocalizationManager = new ResourceManager(appResourceNamespace, currentAssembly);
+            LocalizationManager = RevitApplication.LocalizationManager = new ResourceManager(appResourceNamespace, currentAssembly);
 
             #endregion
 
@@ -281,7 +283,7 @@ namespace RevitSeltavel
             ApplicationTitle = GetResourceString("ProjectTitle");
             // The indexer throws KeyNotFoundException when "HelpUrl" is missing from the launch
             // parameters, so callers must supply it.
-            HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
+            HelpUrl = RevitApplication.HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
             return Result.Succeeded;
         }
     }

@@ -211,6 +211,7 @@ namespace Autodesk.Revit.DB
                 if (element.GetTypeId() != ElementId.InvalidElementId) node.SetAttribute("type", element.GetTypeId().ToString());
                 if (element.OwnerViewId != ElementId.InvalidElementId) node.SetAttribute("view", element.OwnerViewId.ToString());
                 element.WriteXml(node);
+                element.WriteGeometry(node);
                 foreach (Parameter parameter in element.Parameters)
                 {
                     var child = xml.CreateElement("Parameter");

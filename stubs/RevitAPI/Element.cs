@@ -153,6 +153,7 @@ namespace Autodesk.Revit.DB
             category = builtIn == BuiltInCategory.INVALID ? null : new Category(builtIn);
             typeId = Document.ParseId(node, "type");
             ownerViewId = Document.ParseId(node, "view");
+            ReadGeometry(node);
         }
 
         /// <summary>Reads class-specific attributes of the project file.</summary>

@@ -143,7 +143,7 @@ namespace Autodesk.Revit.DB
         {
             Definition.CategoryId = Document.ParseId(node, "scheduleCategory");
             foreach (XmlElement field in node.SelectNodes("Field"))
-                Definition.fields.Add(new ScheduleField(Definition, new ScheduleFieldId(Definition.fields.Count), Document.Parse(field, "fieldType", ScheduleFieldType.Instance), Document.ParseId(field, "parameter")) { ColumnHeading = field.GetAttribute("heading") });
+                Definition.fields.Add(new ScheduleField(Definition, new ScheduleFieldId(Definition.fields.Count), Document.Parse(field, "fieldType", ScheduleFieldType.Instance), Document.ParseId(field, "parameter")) { ColumnHeading = field.GetAttribute("heading"), IsHidden = field.GetAttribute("hidden") == "true" });
         }
 
         internal override void WriteXml(XmlElement node)
@@ -155,6 +155,7 @@ namespace Autodesk.Revit.DB
                 child.SetAttribute("fieldType", field.FieldType.ToString());
                 child.SetAttribute("parameter", field.ParameterId.ToString());
                 child.SetAttribute("heading", field.ColumnHeading);
+                if (field.IsHidden) child.SetAttribute("hidden", "true");
                 node.AppendChild(child);
             }
         }
