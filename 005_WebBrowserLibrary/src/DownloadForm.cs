@@ -52,7 +52,7 @@ namespace WebBrowserLibrary
             this.MinimizeBox = false;
             this.Name = "DownloadForm";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = Properties.Resources.STR_APPNAME;
             this.Load += new System.EventHandler(this.DownloadForm_Load);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DownloadForm_FormClosing);

@@ -34,7 +34,13 @@ namespace CatalogServer
             Console.WriteLine("Catalogue server on 127.0.0.1:{0} over {1}", args[1], folder);
             while (true) {
                 TcpClient client = listener.AcceptTcpClient();
-                ThreadPool.QueueUserWorkItem(_ => Serve(client));
+                ThreadPool.QueueUserWorkItem(_ => {
+                    try {
+                        Serve(client);
+                    } catch (IOException) {
+                        // The client went away.
+                    }
+                });
             }
         }
 

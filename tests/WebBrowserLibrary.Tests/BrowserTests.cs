@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -53,35 +54,56 @@ namespace WebBrowserLibrary.Tests
             Directory.CreateDirectory(folder);
         }
 
+        // Mono's WinForms hands async completions (the download's) to the first thread that used it, so every dialog runs on
+        // this one thread.
+        private static readonly BlockingCollection<Action> UiWork = new BlockingCollection<Action>();
+
+        static BrowserTests()
+        {
+            Thread ui = new Thread(() => { foreach (Action work in UiWork.GetConsumingEnumerable()) work(); }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+        }
+
         /// <summary>
-        /// Opens the catalogue dialog on a UI thread of its own and acts as its user: each tick hands the open dialog to the
-        /// next step, and closes (and counts) message boxes; the download dialog is left to finish.
+        /// Opens the catalogue dialog and acts as its user: each tick hands the open dialog to the next step, and closes (and
+        /// counts) message boxes; the download dialog is left to finish.
         /// </summary>
         private bool Show(Browser browser, Browser.ApplicationType type, string url, string language, out Browser.FileInfo file, params Action<WebForm>[] steps)
         {
             Browser.FileInfo info = new Browser.FileInfo();
             bool result = false;
-            Thread ui = new Thread(() => {
-                int step = 0, ticks = 0;
-                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 }) {
-                    timer.Tick += (s, e) => {
-                        Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
-                        if (top == null || top is DownloadForm)
-                            return;
-                        if (++ticks > 100 || !(top is WebForm)) {
-                            messageBoxes += top is WebForm ? 0 : 1;
-                            top.Close();
-                        } else if (step < steps.Length) {
-                            steps[step++]((WebForm)top);
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim()) {
+                UiWork.Add(() => {
+                    int step = 0, ticks = 0;
+                    using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 }) {
+                        timer.Tick += (s, e) => {
+                            Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
+                            if (top == null || top is DownloadForm)
+                                return;
+                            if (++ticks > 100 || !(top is WebForm)) {
+                                messageBoxes += top is WebForm ? 0 : 1;
+                                top.Close();
+                            } else if (step < steps.Length) {
+                                // Run outside the tick: Mono holds back further ticks while one is running.
+                                Action<WebForm> next = steps[step++];
+                                top.BeginInvoke((MethodInvoker)(() => next((WebForm)top)));
+                            }
+                        };
+                        timer.Start();
+                        try {
+                            result = browser.ShowWebBrowser(type, folder, url, language, 800, 600, ref info);
+                        } catch (Exception e) {
+                            error = e;
                         }
-                    };
-                    timer.Start();
-                    result = browser.ShowWebBrowser(type, folder, url, language, 800, 600, ref info);
-                }
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            ui.Join();
+                    }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            if (error != null)
+                throw error;
             file = info;
             return result;
         }
