@@ -8,6 +8,7 @@ class Program
     [STAThread]
     static void Main(string[] args)
     {
+        System.IO.Directory.CreateDirectory(args[0]);
         Browser browser = new Browser(null, null);
         Browser.FileInfo file = new Browser.FileInfo();
         if (browser.ShowWebBrowser(Browser.ApplicationType.AUTOCAD, args[0], "http://www.block-catalog.example/", "en", 1024, 768, ref file))
