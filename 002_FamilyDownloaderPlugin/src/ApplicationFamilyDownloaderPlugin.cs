@@ -62,6 +62,7 @@ namespace FamilyDownloaderPlugin
             base.OnStartup(application);
             // base.OnStartup fills RevitApplication's manager, which RevitApplication.ShowMessage reads.
             LocalizationManager = RevitApplication.LocalizationManager;
+            HelpUrl = RevitApplication.HelpUrl = GetResourceString("HelpUrl");
             ApplicationTitle = GetResourceString("ProjectTitle");
             try
             {
@@ -127,7 +128,7 @@ namespace FamilyDownloaderPlugin
             }
 
             ApplicationTitle = GetResourceString("ProjectTitle");
-            HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
+            HelpUrl = RevitApplication.HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
             return Result.Succeeded;
         }
     }
