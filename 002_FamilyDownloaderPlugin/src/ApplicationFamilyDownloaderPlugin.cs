@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Resources;
 using Autodesk.Revit.Attributes;
@@ -19,50 +18,11 @@ namespace FamilyDownloaderPlugin
     [Transaction(TransactionMode.Manual)]
     public class ApplicationFamilyDownloaderPlugin : RevitApplication, IExternalApplication
     {
-        public static ResourceManager LocalizationManager { get; set; }
-
-        public static string HelpUrl { get; set; }
-
-        /// <summary>
-        /// Falls back to "#Resouce(key)!" when localization or culture is unset, or when lookup or
-        /// formatting throws.
-        /// </summary>
-        public static string GetResourceString(string key, params string[] param)
-        {
-            var result = string.Empty;
-            if (LocalizationManager.NotNull() && CurrentCulture.NotNull())
-            {
-                try
-                {
-                    if (param.NotNull() && param.Count() > 0)
-                    {
-                        result = LocalizationManager.GetString(key, CurrentCulture);
-                        result = string.Format(result, param);
-                    }
-                    else
-                    {
-                        result = LocalizationManager.GetString(key, CurrentCulture);
-                    }
-                }
-                catch
-                {
-                    result = "#Resouce(" + key + ")!";
-                }
-            }
-            else
-            {
-                result = "#Resouce(" + key + ")!";
-            }
-            return result;
-        }
-
         public Result OnStartup(UIControlledApplication application)
         {
             ApplicationName = "FamilyDownloaderPlugin";
             base.OnStartup(application);
-            // base.OnStartup fills RevitApplication's manager, which RevitApplication.ShowMessage reads.
-            LocalizationManager = RevitApplication.LocalizationManager;
-            HelpUrl = RevitApplication.HelpUrl = GetResourceString("HelpUrl");
+            HelpUrl = GetResourceString("HelpUrl");
             ApplicationTitle = GetResourceString("ProjectTitle");
             try
             {
@@ -117,8 +77,7 @@ namespace FamilyDownloaderPlugin
                 CurrentCulture = new CultureInfo("en-US");
 
             Assembly currentAssembly = Assembly.GetExecutingAssembly();
-            // RevitApplication.ShowMessage reads the base's manager, GetResourceString this one.
-            RevitApplication.LocalizationManager = LocalizationManager = new ResourceManager(appResourceNamespace, currentAssembly);
+            LocalizationManager = new ResourceManager(appResourceNamespace, currentAssembly);
 
             SetPluginWorkingPath(currentAssembly.Location);
             if (PluginWorkingPath.NotEmpty())
@@ -128,7 +87,7 @@ namespace FamilyDownloaderPlugin
             }
 
             ApplicationTitle = GetResourceString("ProjectTitle");
-            HelpUrl = RevitApplication.HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
+            HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
             return Result.Succeeded;
         }
     }

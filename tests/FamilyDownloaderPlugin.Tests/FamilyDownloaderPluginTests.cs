@@ -13,45 +13,12 @@ using System.Xml;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using WebBrowserLibrary;
+using WebBrowserLibrary.Tests;
 using Xunit;
 using RevitApplicationServices = Autodesk.Revit.ApplicationServices.Application;
 
 namespace FamilyDownloaderPlugin.Tests
 {
-    /// <summary>
-    /// The web catalogue stand-in over a copy of examples/familydownloader/catalog; this process reaches it as its http_proxy.
-    /// </summary>
-    public sealed class Catalog : IDisposable
-    {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "fdcatalog-" + Guid.NewGuid().ToString("N"));
-        readonly Process server;
-
-        public Catalog()
-        {
-            foreach (var file in Directory.GetFiles("catalog", "*", SearchOption.AllDirectories))
-            {
-                var target = Path.Combine(Folder, file.Substring("catalog/".Length));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = Process.Start(new ProcessStartInfo("mono", $"\"{typeof(CatalogServer.Program).Assembly.Location}\" \"{Folder}\" {port}") { UseShellExecute = false, RedirectStandardOutput = true });
-            server.StandardOutput.ReadLine();
-            server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-            Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
-        }
-
-        public void Dispose()
-        {
-            server.Kill();
-            Directory.Delete(Folder, true);
-        }
-    }
-
     /// <summary>
     /// Runs the add-in as the host does: start, open the project, run the command with its dialogs answered as a user
     /// would, save as; the local catalogue lives in a fresh application data folder for each test.

@@ -12,37 +12,6 @@ using Xunit;
 
 namespace WebBrowserLibrary.Tests
 {
-    /// <summary>
-    /// The catalogue stand-in over a folder holding one family item, A1; this process reaches it as its http_proxy.
-    /// </summary>
-    public sealed class Catalog : IDisposable
-    {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "catalog-" + Guid.NewGuid().ToString("N"));
-        private readonly Process server;
-
-        public Catalog()
-        {
-            Directory.CreateDirectory(Folder);
-            File.WriteAllText(Path.Combine(Folder, "A1.xml"), "<family id=\"1\" />");
-            File.WriteAllText(Path.Combine(Folder, "A1.rfa"), "family");
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = Process.Start(new ProcessStartInfo("mono", $"\"{typeof(CatalogServer.Program).Assembly.Location}\" \"{Folder}\" {port}") { UseShellExecute = false, RedirectStandardOutput = true });
-            server.StandardOutput.ReadLine();
-            server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-            Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
-        }
-
-        public void Dispose()
-        {
-            server.Kill();
-            Directory.Delete(Folder, true);
-        }
-    }
-
     public class BrowserTests : IClassFixture<Catalog>
     {
         private readonly string folder;
@@ -50,6 +19,8 @@ namespace WebBrowserLibrary.Tests
 
         public BrowserTests(Catalog catalog)
         {
+            File.WriteAllText(Path.Combine(catalog.Folder, "A1.xml"), "<family id=\"1\" />");
+            File.WriteAllText(Path.Combine(catalog.Folder, "A1.rfa"), "family");
             folder = Path.Combine(catalog.Folder, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
         }
