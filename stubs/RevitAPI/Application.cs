@@ -13,8 +13,6 @@ namespace Autodesk.Revit.ApplicationServices
         public event EventHandler<DocumentCreatedEventArgs> DocumentCreated;
         public event EventHandler<DocumentSavingAsEventArgs> DocumentSavingAs;
 
-        public string VersionName { get { return "Autodesk Revit (stand-in)"; } }
-
         public Document OpenDocumentFile(string fileName)
         {
             var document = Document.Read(this, fileName);
@@ -125,20 +123,16 @@ namespace Autodesk.Revit.DB
     public partial class UpdaterData
     {
         readonly Document document;
-        readonly ICollection<ElementId> added, modified, deleted;
+        readonly ICollection<ElementId> modified;
 
-        internal UpdaterData(Document document, ICollection<ElementId> added, ICollection<ElementId> modified, ICollection<ElementId> deleted)
+        internal UpdaterData(Document document, ICollection<ElementId> modified)
         {
             this.document = document;
-            this.added = added;
             this.modified = modified;
-            this.deleted = deleted;
         }
 
         public Document GetDocument() { return document; }
-        public ICollection<ElementId> GetAddedElementIds() { return added; }
         public ICollection<ElementId> GetModifiedElementIds() { return modified; }
-        public ICollection<ElementId> GetDeletedElementIds() { return deleted; }
     }
 
     /// <summary>Updaters run when a transaction commits, on the changed elements that pass their triggers.</summary>
@@ -167,15 +161,15 @@ namespace Autodesk.Revit.DB
             triggers.RemoveAll(t => t.Key.Equals(id));
         }
 
-        internal static void Run(Document document, List<ElementId> added, List<ElementId> modified, List<ElementId> deleted)
+        internal static void Run(Document document, List<ElementId> added, List<ElementId> modified)
         {
             foreach (var updater in updaters.OrderBy(u => u.GetChangePriority()).ToList())
             {
                 var filters = triggers.Where(t => t.Key.Equals(updater.GetUpdaterId())).Select(t => t.Value).ToList();
-                var addedPassing = added.Where(id => filters.Any(f => f.PassesFilter(document, id))).ToList();
+                bool addedPassing = added.Any(id => filters.Any(f => f.PassesFilter(document, id)));
                 var modifiedPassing = modified.Where(id => filters.Any(f => f.PassesFilter(document, id))).ToList();
-                if (addedPassing.Count + modifiedPassing.Count > 0)
-                    updater.Execute(new UpdaterData(document, addedPassing, modifiedPassing, deleted));
+                if (addedPassing || modifiedPassing.Count > 0)
+                    updater.Execute(new UpdaterData(document, modifiedPassing));
             }
         }
     }

@@ -66,15 +66,6 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public bool ReInsert(Definition key, Binding item)
-        {
-            document.RequireTransaction();
-            int index = entries.FindIndex(p => p.Key.Name == key.Name);
-            if (index < 0) return Insert(key, item);
-            entries[index] = new KeyValuePair<Definition, Binding>(entries[index].Key, item);
-            return true;
-        }
-
         public DefinitionBindingMapIterator ForwardIterator() { return new DefinitionBindingMapIterator(entries); }
     }
 }

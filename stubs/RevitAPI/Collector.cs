@@ -66,15 +66,9 @@ namespace Autodesk.Revit.DB
         public FilteredElementCollector OfClass(Type type) { return WherePasses(new ElementClassFilter(type)); }
         public FilteredElementCollector OfCategory(BuiltInCategory category) { return WherePasses(new ElementCategoryFilter(category)); }
         public FilteredElementCollector OfCategoryId(ElementId categoryId) { return WherePasses(new ElementCategoryFilter(categoryId)); }
-        public FilteredElementCollector WhereElementIsElementType() { elements = elements.Where(e => e is ElementType).ToList(); return this; }
-        public FilteredElementCollector WhereElementIsNotElementType() { elements = elements.Where(e => !(e is ElementType)).ToList(); return this; }
         public FilteredElementCollector Excluding(ICollection<ElementId> ids) { elements = elements.Where(e => !ids.Contains(e.Id)).ToList(); return this; }
 
         public IList<Element> ToElements() { return elements.ToList(); }
-        public ICollection<ElementId> ToElementIds() { return elements.Select(e => e.Id).ToList(); }
-        public Element FirstElement() { return elements.FirstOrDefault(); }
-        public ElementId FirstElementId() { return elements.Select(e => e.Id).FirstOrDefault(); }
-        public int GetElementCount() { return elements.Count; }
 
         public IEnumerator<Element> GetEnumerator() { return elements.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

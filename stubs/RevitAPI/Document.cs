@@ -271,9 +271,6 @@ namespace Autodesk.Revit.DB
         public Transaction(Document document, string name) : this(document) { this.name = name; }
 
         public string GetName() { return name; }
-        public TransactionStatus GetStatus() { return status; }
-        public bool HasStarted() { return status == TransactionStatus.Started; }
-        public bool HasEnded() { return status == TransactionStatus.Committed || status == TransactionStatus.RolledBack; }
 
         public TransactionStatus Start(string name) { this.name = name; return Start(); }
 
@@ -289,7 +286,7 @@ namespace Autodesk.Revit.DB
         public TransactionStatus Commit()
         {
             if (status != TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The transaction has not been started.");
-            UpdaterRegistry.Run(document, created.Select(e => e.Id).ToList(), modified.Keys.Where(e => document.elements.Contains(e)).Select(e => e.Id).ToList(), deleted.Select(e => e.Id).ToList());
+            UpdaterRegistry.Run(document, created.Select(e => e.Id).ToList(), modified.Keys.Where(e => document.elements.Contains(e)).Select(e => e.Id).ToList());
             document.activeTransaction = null;
             return status = TransactionStatus.Committed;
         }

@@ -39,7 +39,6 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; private set; }
         public string Name { get; private set; }
 
-        public static Category GetCategory(Document document, BuiltInCategory category) { return new Category(category); }
         public static Category GetCategory(Document document, ElementId id) { return Enum.IsDefined(typeof(BuiltInCategory), id.IntegerValue) ? new Category((BuiltInCategory)id.IntegerValue) : null; }
 
         public override bool Equals(object obj) { return obj is Category && ((Category)obj).Id == Id; }
@@ -98,7 +97,6 @@ namespace Autodesk.Revit.DB
         public Document Document { get; internal set; }
         public Category Category { get { return category; } }
         public ElementId OwnerViewId { get { return ownerViewId; } }
-        public bool IsValidObject { get { return Document != null && Document.GetElement(Id) == this; } }
 
         public virtual string Name
         {

@@ -173,13 +173,12 @@ namespace Autodesk.Revit.UI
         public string Title { get; set; }
         public bool TitleAutoPrefix { get; set; }
         public string MainInstruction { get; set; }
-        public string MainContent { get; set; }
         public TaskDialogIcon MainIcon { get; set; }
         public TaskDialogCommonButtons CommonButtons { get; set; }
 
         public TaskDialogResult Show()
         {
-            Console.Error.WriteLine("[TaskDialog] " + Title + ": " + MainInstruction + (string.IsNullOrEmpty(MainContent) ? "" : " - " + MainContent));
+            Console.Error.WriteLine("[TaskDialog] " + Title + ": " + MainInstruction);
             if (CommonButtons.HasFlag(TaskDialogCommonButtons.Ok) || CommonButtons == TaskDialogCommonButtons.None) return TaskDialogResult.Ok;
             return CommonButtons.HasFlag(TaskDialogCommonButtons.Yes) ? TaskDialogResult.Yes : TaskDialogResult.Close;
         }

@@ -99,12 +99,9 @@ namespace Autodesk.Revit.DB
         {
             if (!CanAddViewToSheet(document, viewSheetId, viewId)) throw new Exceptions.ArgumentException("The view cannot be added to the sheet.");
             var viewport = document.Add(new Viewport { SheetId = viewSheetId, ViewId = viewId, ownerViewId = viewSheetId, Name = document.GetElement(viewId).Name });
-            viewport.center = point;
             document.GetElement(viewSheetId).Touch();
             return viewport;
         }
-
-        XYZ center = XYZ.Zero;
 
         internal override void ReadXml(XmlElement node)
         {
@@ -199,7 +196,6 @@ namespace Autodesk.Revit.DB
 
         public IList<ScheduleFieldId> GetFieldOrder() { return fields.Select(f => f.FieldId).ToList(); }
         public ScheduleField GetField(ScheduleFieldId fieldId) { return fields.First(f => f.FieldId.Equals(fieldId)); }
-        public int GetFieldCount() { return fields.Count; }
 
         internal ScheduleDefinition Copy()
         {
