@@ -56,7 +56,9 @@ namespace ScaleMinerPlugin.Tests
                 timer.Stop();
                 var list = form.Controls.OfType<ListBox>().Single();
                 list.SelectedItem = list.Items.Cast<RaldeRio.Revit.ProjectParameterInfo>().FirstOrDefault(p => p.Name == parameter);
-                form.Controls.OfType<Button>().Single(b => b.DialogResult == (parameter == null ? DialogResult.Cancel : DialogResult.OK)).PerformClick();
+                // OK when it is available, else Cancel
+                var ok = form.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.OK);
+                (parameter != null && ok.Enabled ? ok : (Button)form.CancelButton).PerformClick();
             };
             timer.Start();
             var uiApplication = new UIApplication(document.Application) { ActiveUIDocument = new UIDocument(document) };
@@ -91,6 +93,15 @@ namespace ScaleMinerPlugin.Tests
 
             Start();
             Assert.Equal(new[] { "1 : 100", "1 : 20", "" }, Scales(application.OpenDocumentFile(project)));
+        }
+
+        [Fact]
+        public void OkIsUnavailableWhileNoParameterIsSelected()
+        {
+            Start();
+            File.WriteAllText(project, "<RevitProject><Element id=\"2\" class=\"ViewSheet\" name=\"A101\" /></RevitProject>");
+            RunCommand(application.OpenDocumentFile(project), "Sheet scales");
+            Assert.DoesNotContain("DocumentSetting ", Preferences);
         }
 
         [Fact]
