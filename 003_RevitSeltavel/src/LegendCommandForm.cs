@@ -941,13 +941,13 @@ namespace RevitSeltavel
                 if (header.IsNull() || header.Attributes.Count == 0 || header.Attributes[0].Value != PluginXmlName)
                 {
                     if (errordlg) TaskDialog.Show(RevitApplication.GetResourceString("PreferencesErrorCaption"), RevitApplication.GetResourceString("PreferencesErrorPluginName"));
-                    if (create) CreatePreferences();
+                    if (create) CreatePreferences(); else PreferencesXml = null;
                     return false;
                 }
                 if (header.IsNull() || header.Attributes.Count < 2 || header.Attributes[1].Value != PluginXmlVersion)
                 {
                     if (errordlg) TaskDialog.Show(RevitApplication.GetResourceString("PreferencesErrorCaption"), RevitApplication.GetResourceString("PreferencesErrorPluginVersion"));
-                    if (create) CreatePreferences();
+                    if (create) CreatePreferences(); else PreferencesXml = null;
                     return false;
                 }
 

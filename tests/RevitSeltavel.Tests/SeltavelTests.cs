@@ -140,7 +140,8 @@ namespace RevitSeltavel.Tests
 
             foreach (var wrong in new[] { "Plugin=\"Other\" Version=\"1.0\"", "Plugin=\"RaldeRio - legend generator\" Version=\"0.9\"" })
             {
-                File.WriteAllText(Preferences, "<Plugin><Header " + wrong + " /><Settings /><Categories /></Plugin>");
+                // a rejected file is not read any further
+                File.WriteAllText(Preferences, "<Plugin><Header " + wrong + " /></Plugin>");
                 Run(form => Assert.Empty(form.SelectedParameters));
                 Assert.Contains(wrong.Contains("Other") ? "does not belong" : "another version", errors);
                 Assert.Contains("Version=\"1.0\"", File.ReadAllText(Preferences));
