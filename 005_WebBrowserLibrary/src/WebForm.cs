@@ -270,8 +270,8 @@ namespace WebBrowserLibrary
                 if (!IsInsideDownloadFolder(file_name))
                     return;
 
-                // Inserts f=XML as the first query parameter of the item URL.
-                string strFileUrl = e.Url.AbsoluteUri.Replace(".asp?", ".asp?f=XML&");
+                // Revit gets the item's description: f=XML is inserted as the first query parameter of the item URL.
+                string strFileUrl = applicationType == Browser.ApplicationType.REVIT ? e.Url.AbsoluteUri.Replace(".asp?", ".asp?f=XML&") : e.Url.AbsoluteUri;
                 DownloadForm frmDownload = new DownloadForm(file_name, strCatID, strFileUrl);
                 // Only a successful download closes this dialog with OK. Otherwise the user stays
                 // on the current page.

@@ -20,7 +20,7 @@ namespace WebBrowserLibrary.Tests
         public BrowserTests(Catalog catalog)
         {
             File.WriteAllText(Path.Combine(catalog.Folder, "A1.xml"), "<family id=\"1\" />");
-            File.WriteAllText(Path.Combine(catalog.Folder, "A1.rfa"), "family");
+            File.WriteAllText(Path.Combine(catalog.Folder, "A1.dwg"), "drawing");
             folder = Path.Combine(catalog.Folder, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
         }
@@ -87,15 +87,18 @@ namespace WebBrowserLibrary.Tests
             form.Controls.OfType<WebBrowser>().First().Navigate(new Uri(new Uri(form.CurrentUrl), link));
         }
 
-        [Fact]
-        public void A_clicked_item_is_downloaded_and_its_page_is_remembered()
+        // Revit gets the item's description, the other applications its file.
+        [Theory]
+        [InlineData(Browser.ApplicationType.FamilyDownloader, "A1.XML", "<family id=\"1\" />")]
+        [InlineData(Browser.ApplicationType.AUTOCAD, "A1.DWG", "drawing")]
+        public void A_clicked_item_is_downloaded_and_its_page_is_remembered(Browser.ApplicationType type, string name, string content)
         {
             Browser browser = new Browser(null, null);
             string page = null;
-            Assert.True(Show(browser, Browser.ApplicationType.FamilyDownloader, "http://www.familyportal.example", "en", out Browser.FileInfo file,
+            Assert.True(Show(browser, type, "http://www.familyportal.example", "en", out Browser.FileInfo file,
                 f => { page = f.CurrentUrl; Click(f, "file.asp?blk=A1"); }));
-            Assert.Equal(Path.Combine(folder, "A1.XML"), Path.GetFullPath(file.FileFullPath));
-            Assert.Equal("<family id=\"1\" />", File.ReadAllText(file.FileFullPath));
+            Assert.Equal(Path.Combine(folder, name), Path.GetFullPath(file.FileFullPath));
+            Assert.Equal(content, File.ReadAllText(file.FileFullPath));
             Assert.Equal(page, browser.LastUrl);
         }
 
