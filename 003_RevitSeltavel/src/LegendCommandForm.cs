@@ -801,7 +801,7 @@ namespace RevitSeltavel
                 FilteredElementCollector elementCollector = new FilteredElementCollector(Document);
                 elementCollector.WherePasses(scheduleCategoryFilter);
                 int scheduleCount = 0;
-                foreach (Element element in elementCollector)
+                foreach (Element element in elementCollector.ToElements())
                 {
                     FamilySymbol symbol = element as FamilySymbol;
                     if (symbol.IsNull() || symbol.Id.IntegerValue != SelectedTypeSubCategory.TypeID)

@@ -51,13 +51,15 @@ namespace Autodesk.Revit.DB
 
     public partial class FilteredElementCollector : IEnumerable<Element>
     {
+        readonly Document document;
         List<Element> elements;
 
-        public FilteredElementCollector(Document document) { elements = document.elements.ToList(); }
+        public FilteredElementCollector(Document document) { this.document = document; elements = document.elements.ToList(); }
 
         /// <summary>Elements that the view shows: those it owns, and in model views the model elements.</summary>
         public FilteredElementCollector(Document document, ElementId viewId)
         {
+            this.document = document;
             var view = (View)document.GetElement(viewId);
             elements = document.elements.Where(e => e.OwnerViewId == viewId || (view.ShowsModel && e.OwnerViewId == ElementId.InvalidElementId && !(e is ElementType) && !(e is View) && e.Category != null)).ToList();
         }
@@ -70,7 +72,16 @@ namespace Autodesk.Revit.DB
 
         public IList<Element> ToElements() { return elements.ToList(); }
 
-        public IEnumerator<Element> GetEnumerator() { return elements.GetEnumerator(); }
+        /// <summary>As in Revit, the iteration cannot go on once elements were created or deleted in the document.</summary>
+        public IEnumerator<Element> GetEnumerator()
+        {
+            int changes = document.changes;
+            foreach (var element in elements)
+            {
+                if (document.changes != changes) throw new Exceptions.InvalidOperationException("The document's elements changed during the iteration.");
+                yield return element;
+            }
+        }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }

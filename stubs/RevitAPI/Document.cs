@@ -30,6 +30,7 @@ namespace Autodesk.Revit.DB
         readonly Dictionary<string, InternalDefinition> ownDefinitions = new Dictionary<string, InternalDefinition>();
         int nextId = 1;
         internal Transaction activeTransaction;
+        internal int changes;
 
         internal Document(ApplicationServices.Application application)
         {
@@ -63,6 +64,7 @@ namespace Autodesk.Revit.DB
             if (!elements.Contains(element)) return;
             activeTransaction.Deleted(element);
             elements.Remove(element);
+            changes++;
             deleted.Add(element.Id);
             // elements hosted by, owned by or placing the deleted one go with it
             foreach (var dependent in elements.Where(e => e.DependsOn(element.Id)).ToList()) Remove(dependent, deleted);
@@ -100,6 +102,7 @@ namespace Autodesk.Revit.DB
             element.Id = NewId();
             element.Document = this;
             elements.Add(element);
+            changes++;
             activeTransaction.Created(element);
             return element;
         }
@@ -304,6 +307,7 @@ namespace Autodesk.Revit.DB
                         field.SetValue(pair.Key, field.GetValue(pair.Value));
             }
             document.elements.Sort((a, b) => a.Id.CompareTo(b.Id));
+            document.changes++;
             document.ParameterBindings.entries = bindings;
             document.activeTransaction = null;
             return status = TransactionStatus.RolledBack;

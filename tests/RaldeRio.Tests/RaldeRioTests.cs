@@ -138,7 +138,7 @@ namespace RaldeRio.Tests
         public void RemoveViewIfExistsDeletesTheRecordedView()
         {
             var document = Open();
-            new ViewCreationResult(document.GetElementByID(2) as View, CreationStatus.Success).RemoveViewIfExists(document);
+            Assert.True(new ViewCreationResult(document.GetElementByID(2) as View, CreationStatus.Success).RemoveViewIfExists(document));
             Assert.Null(document.GetElementByID(2));
             Assert.Null(document.GetElementByID(10));
         }

@@ -23,7 +23,8 @@ namespace RaldeRio.Revit
 
 		public static void DeleteAll(this FilteredElementCollector collector, Document document)
 		{
-			using (IEnumerator<Element> it = collector.GetEnumerator())
+			// Deleting changes the document, so the elements are listed before the first one goes.
+			using (IEnumerator<Element> it = collector.ToElements().GetEnumerator())
 			{
 				while (it.MoveNext())
 				{

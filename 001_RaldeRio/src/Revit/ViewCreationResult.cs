@@ -73,6 +73,7 @@ namespace RaldeRio.Revit
                     }
                     t.Commit();
                 }
+                result = true;
             }
             catch
             {
