@@ -221,12 +221,16 @@ namespace ScaleMinerPlugin
                             transaction = new Transaction(doc);
                             transaction.Start("Scale parameter set");
                         }
-                        bool canSet = parameter.Set(scaletext);
-                        if (isTransaction)
+                        // A started transaction that Set leaves by throwing is rolled back on dispose.
+                        using (transaction)
                         {
-                            // When Set reports failure, the transaction is rolled back so nothing
-                            // is committed for this sheet.
-                            if (canSet) transaction.Commit(); else transaction.RollBack();
+                            bool canSet = parameter.Set(scaletext);
+                            if (isTransaction)
+                            {
+                                // When Set reports failure, the transaction is rolled back so nothing
+                                // is committed for this sheet.
+                                if (canSet) transaction.Commit(); else transaction.RollBack();
+                            }
                         }
 
                         break;

@@ -125,14 +125,14 @@ namespace ScaleMinerPlugin
 
             // This is set before the dialog so the form can show the current choice. If the user
             // cancels, it stays as this match, which may be null.
-            CurrentSettings = DocumentSettings.Where(p => p.FullName == document.PathName).FirstOrDefault();
+            CurrentSettings = DocumentSettings.Where(p => p.FullName == document.PathName).FirstOrDefault() ?? NewProjects.Where(p => document.PathName.IsEmpty() && p.ProjectTitle == document.Title).FirstOrDefault();
             
             ParameterSelectorForm paramForm = new ParameterSelectorForm(document, CurrentSettings, ApplicationScaleMinerPlugin.HelpUrl);
             if (paramForm.ShowDialog() == DialogResult.OK)
             {
                 parameter = paramForm.SelectedParameter;
 
-                DocumentSettingInfo setting = DocumentSettings.Where(p => p.FullName == document.PathName).FirstOrDefault();
+                DocumentSettingInfo setting = DocumentSettings.Where(p => p.FullName == document.PathName).FirstOrDefault() ?? NewProjects.Where(p => document.PathName.IsEmpty() && p.ProjectTitle == document.Title).FirstOrDefault();
                 if (setting.NotNull() == true)
                 {
                     setting.ParameterName = parameter.Name;

@@ -124,6 +124,8 @@ namespace ScaleMinerPlugin.Tests
         {
             Start();
             var document = application.NewProjectDocument(project);
+            // a second choice replaces the first
+            RunCommand(document, "Sheet count");
             RunCommand(document, "Sheet scales");
             Assert.Equal(new[] { "1 : 100", "1 : 20", "" }, Scales(document));
             Assert.DoesNotContain("DocumentSetting ", Preferences);
