@@ -650,7 +650,7 @@ namespace RevitSeltavel
             // 
             this.SFD.DefaultExt = "csxml";
             this.SFD.FileName = "LegendGenerationPreferences";
-            this.SFD.Filter = "*.csxml | RaldeRio config file";
+            this.SFD.Filter = "RaldeRio config file | *.csxml";
             // 
             // LegendCommandForm
             // 

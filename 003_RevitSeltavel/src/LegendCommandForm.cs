@@ -250,9 +250,9 @@ namespace RevitSeltavel
                     par_upper.Order = tmpOrder;
                     TypeParameters = TypeParameters.OrderBy(p => p.Order).ToList();
 
-                    ParameterBindingSource.Position = row_upper.Index; //setting focus to list
-
                     ParameterBindingSource.DataSource = SelectedParameters; //setting bindings to grid
+
+                    ParameterBindingSource.Position = row_upper.Index; //setting focus to list
 
                     UpdatePreferences();
                 }
@@ -277,9 +277,9 @@ namespace RevitSeltavel
 
                     SelectedTypeCategory.Update(PreferencesXml, SelectedTypeCategory, SelectedTitleBlock, TypeParameters, SelectedFilterByParameter, SelectedGroupByParameter, UseGrouping, UseFiltering, SelectedFilterOperator, FilterValue, false);
 
-                    ParameterBindingSource.Position = row_downer.Index; //setting focus to list
-
                     ParameterBindingSource.DataSource = SelectedParameters; //setting bindings to grid
+
+                    ParameterBindingSource.Position = row_downer.Index; //setting focus to list
                     UpdatePreferences();
                 }
             }
@@ -757,6 +757,7 @@ namespace RevitSeltavel
             listbox_SubCategory.DataSource = TypeSubCategories;
             listbox_SubCategory.DisplayMember = "Name";
             listbox_SubCategory.ValueMember = "TypeID";
+            listbox_SubCategory.SelectedValueChanged -= new EventHandler(lb_SubCategory_SelectedValueChanged);
             listbox_SubCategory.SelectedValueChanged += new EventHandler(lb_SubCategory_SelectedValueChanged);
             lb_SubCategory_SelectedValueChanged(listbox_SubCategory, null);
 
@@ -1535,6 +1536,7 @@ namespace RevitSeltavel
                         sw.Close();
                     }
                 }
+                string userSharedParametersFilename = Document.Application.SharedParametersFilename;
                 Document.Application.SharedParametersFilename = filename;
                 DefinitionFile defintionFile = Document.Application.OpenSharedParameterFile();
                 var groups = defintionFile.Groups;
@@ -1559,6 +1561,7 @@ namespace RevitSeltavel
                 {
                     definition = raldeRioSharedParameter.First();
                 }
+                Document.Application.SharedParametersFilename = userSharedParametersFilename;
 
                 var categorySet = Document.Application.Create.NewCategorySet();
                 foreach (KeyValuePair<int, string> keyValue in DocumentCategories)
@@ -1806,7 +1809,7 @@ namespace RevitSeltavel
                         break;
                     case "Double":
                         s = tb_FilterValue.Text.Replace(",", ".");
-                        if (!Double.TryParse(s, out d))
+                        if (!Double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d))
                         {
                             message = "Error_FilterValueNotDouble";
                             valid = false;
@@ -1843,7 +1846,7 @@ namespace RevitSeltavel
                     break;
                 case "Double":
                     double filtervaluedouble;
-                    Double.TryParse(FilterValue.Replace(",", "."), out filtervaluedouble);
+                    Double.TryParse(FilterValue.Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out filtervaluedouble);
                     result = new ScheduleFilter(filterfield.FieldId, SelectedFilterOperator.Type, filtervaluedouble);
                     break;
             }

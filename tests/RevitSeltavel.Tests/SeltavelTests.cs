@@ -168,6 +168,11 @@ namespace RevitSeltavel.Tests
                 Assert.False(form.ValidateFilter(true));
                 form.FilterValue = "2,5";
                 Assert.True(form.ValidateFilter(true));
+                // the value is read the same on a system with a decimal comma
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("cs-CZ");
+                try { Assert.True(form.ValidateFilter(true)); }
+                finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 
                 Find<CheckBox>(form, "cbx_GroupBy").Checked = true;
                 Find<ComboBox>(form, "cb_GroupBy").SelectedIndex = -1;
@@ -175,6 +180,18 @@ namespace RevitSeltavel.Tests
             });
             Assert.Contains("The filter value must be a number.", errors);
             Assert.Contains("Choose the parameter to group by.", errors);
+        }
+
+        [Fact]
+        public void GenerateWithoutFilteringTakesColumnsThatCannotFilter()
+        {
+            File.Delete(Preferences);
+            Run(form =>
+            {
+                ChooseTypesAndColumns(form, "Count");
+                Find<Button>(form, "btn_Create").PerformClick();
+            });
+            Assert.Equal(2, new FilteredElementCollector(Document).OfType<ViewSheet>().Count());
         }
 
         [Fact]
