@@ -36,6 +36,11 @@ namespace FamilyDownloaderPlugin
         public List<RfaFamily> Families { get; private set; }
 
         /// <summary>
+        /// Family entries of the file that failed to load; Save writes them back unchanged.
+        /// </summary>
+        private List<XmlNode> unreadFamilies = new List<XmlNode>();
+
+        /// <summary>
         /// With blank set, a new catalog is built in doc and written at once; otherwise doc must
         /// already hold a catalog to read.
         /// </summary>
@@ -132,6 +137,7 @@ namespace FamilyDownloaderPlugin
                 }
                 catch
                 {
+                    unreadFamilies.Add(node);
                 }
             }
 
@@ -148,7 +154,8 @@ namespace FamilyDownloaderPlugin
 
         /// <summary>
         /// The file is rebuilt from the lists, so the lists are the source of truth and their order
-        /// becomes the file order.
+        /// becomes the file order; the family entries that failed to load follow, unless their
+        /// family has been downloaded again.
         /// </summary>
         public void Save()
         {
@@ -169,6 +176,14 @@ namespace FamilyDownloaderPlugin
             {
                 XmlNode node = f.GetXml(Xml);
                 familiesNode.AppendChild(node);
+            }
+
+            foreach (XmlNode node in unreadFamilies)
+            {
+                if (!(node is XmlElement) || !Families.Any(p => p.ID.ToString() == ((XmlElement)node).GetAttribute("ID")))
+                {
+                    familiesNode.AppendChild(node);
+                }
             }
 
             Xml.Save(OperationFile);

@@ -152,21 +152,26 @@ namespace FamilyDownloaderPlugin
           try
           {
             SetStatus(true, "Vkládám do projektu", true, 0, 2, 2);
-            AddSymbolForm asf = new AddSymbolForm(Command, ecs.ElementObject as Family);
-            // The status bar is hidden before the modal type dialog opens.
-            SetStatus(false, "", false, 0, 0, 0);
-            if (asf.ShowDialog() == DialogResult.OK)
+            using (AddSymbolForm asf = new AddSymbolForm(Command, ecs.ElementObject as Family))
             {
+              // The status bar is hidden before the modal type dialog opens.
+              SetStatus(false, "", false, 0, 0, 0);
+              if (asf.ShowDialog() == DialogResult.OK)
+              {
 
-              SelectedSymbol = asf.SelectedSymbol;
+                SelectedSymbol = asf.SelectedSymbol;
 
-              // OK tells the caller that SelectedSymbol holds the chosen type; Close gives Cancel.
-              DialogResult = DialogResult.OK;
+                // OK tells the caller that SelectedSymbol holds the chosen type; Close gives Cancel.
+                DialogResult = DialogResult.OK;
 
-              Close();
+                Close();
+              }
             }
           }
-          catch { }
+          catch (Exception ex)
+          {
+            if (ex.Message.Contains("disabled")) { RevitApplication.ShowMessage("ErrorBadViewForPlacement", true); } else { RevitApplication.ShowMessage("ErrorAddingSymbol", true, ex.Message); }
+          }
         }
       }
       SetStatus(false, "", false, 0, 0, 0);
@@ -205,20 +210,22 @@ namespace FamilyDownloaderPlugin
             }
             else
             {
-              AddSymbolForm asf = new AddSymbolForm(Command, ecs.ElementObject as Family);
-              if (asf.ShowDialog() == DialogResult.OK)
+              using (AddSymbolForm asf = new AddSymbolForm(Command, ecs.ElementObject as Family))
               {
-                try
+                if (asf.ShowDialog() == DialogResult.OK)
                 {
-                  SelectedSymbol = asf.SelectedSymbol;
+                  try
+                  {
+                    SelectedSymbol = asf.SelectedSymbol;
 
-                  DialogResult = DialogResult.OK;
+                    DialogResult = DialogResult.OK;
 
-                  Close();
-                }
-                catch (Exception ex)
-                {
-                  if (ex.Message.Contains("disabled")) { RevitApplication.ShowMessage("ErrorBadViewForPlacement", true); } else { RevitApplication.ShowMessage("ErrorAddingSymbol", true, ex.Message); }
+                    Close();
+                  }
+                  catch (Exception ex)
+                  {
+                    if (ex.Message.Contains("disabled")) { RevitApplication.ShowMessage("ErrorBadViewForPlacement", true); } else { RevitApplication.ShowMessage("ErrorAddingSymbol", true, ex.Message); }
+                  }
                 }
               }
             }
@@ -425,7 +432,7 @@ namespace FamilyDownloaderPlugin
         // KeyPreview on the form means keys typed anywhere reach this handler first. When the
         // search box lacks focus, focus moves there and the key is sent again with SendKeys, so
         // the first typed character is not lost.
-        if (!tb_Search.Focused) { tb_Search.Focus(); SendKeys.Send(e.KeyChar.ToString()); }
+        if (!tb_Search.Focused) { tb_Search.Focus(); SendKeys.Send("+^%~".IndexOf(e.KeyChar) < 0 ? e.KeyChar.ToString() : "{" + e.KeyChar + "}"); }
       }
       else
       {
@@ -804,7 +811,7 @@ namespace FamilyDownloaderPlugin
         {
           case "CategoryTreeView": CategoryTreeView.ShowHelpToolTip("HelpBaloonCategoryTreeViewTitle", "HelpBaloonCategoryTreeViewContent"); break;
           case "tb_Search": tb_Search.ShowHelpToolTip("HelpBaloonSearchTextBoxTitle", "HelpBaloonSearchTextBoxContent"); break;
-          case "CheckBoxOnlyCurrentCategory": CheckBoxOnlyCurrentCategory.ShowHelpToolTip("HelpBaloonCbxOnlySelectedCategoryTitle", "HelpBaloonCbxOnlySelectedCategoryTitle"); break;
+          case "CheckBoxOnlyCurrentCategory": CheckBoxOnlyCurrentCategory.ShowHelpToolTip("HelpBaloonCbxOnlySelectedCategoryTitle", "HelpBaloonCbxOnlySelectedCategoryContent"); break;
           case "btn_GetFamiliesFromWeb": btn_GetFamiliesFromWeb.ShowHelpToolTip("HelpBaloonButtonGetFamiliesTitle", "HelpBaloonButtonGetFamiliesContent"); break;
           case "btn_DeleteFamily": btn_DeleteFamily.ShowHelpToolTip("HelpBaloonButtonDeleteFamilyTitle", "HelpBaloonButtonDeleteFamilyContent"); break;
           // Cell tooltips are turned off, and hovering a column header sets the grid's tooltip

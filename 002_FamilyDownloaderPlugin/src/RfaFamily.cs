@@ -396,7 +396,7 @@ namespace FamilyDownloaderPlugin
                     result = true;
                 }
 
-                if (!File.Exists(Location + "\\A" + ID.ToString() + ".RFA") || !File.Exists(Location + "\\" + ThumbnailFile)) //Pokud chybí rfa nebo thumbnail, stáhne se to nově
+                if (!File.Exists(Location + "\\A" + ID.ToString() + ".RFA") || !File.Exists(Location + "\\" + Path.GetFileName(ThumbnailFile))) //Pokud chybí rfa nebo thumbnail, stáhne se to nově
                 {
                     result = false;
                     if (this.DownloadFiles(outputfolder))
@@ -421,7 +421,7 @@ namespace FamilyDownloaderPlugin
         {
             this.Dispose();
             this.manager.ManagerForm.SetStatus(true, ApplicationFamilyDownloaderPlugin.GetResourceString("StatusTextDownloadingLibrary", new string[0]), true, 0, 5, 2);
-            WebClient client = new WebClient();
+            using (WebClient client = new WebClient())
             try
             {
                 client.Headers.Add("user-agent", "Only a test!");
@@ -439,7 +439,7 @@ namespace FamilyDownloaderPlugin
 
                 string uri = string.Format("http://www.catalog-host.example/catalog/upload/{0}/{1}", this.BaseCategoryID, HttpUtility.UrlPathEncode(this.ThumbnailFile));
                 
-                client.DownloadFile(uri, this.Location + "\\" + this.ThumbnailFile);
+                client.DownloadFile(uri, this.Location + "\\" + Path.GetFileName(this.ThumbnailFile));
 
                 if (HasAttachment)
                 {
@@ -470,10 +470,13 @@ namespace FamilyDownloaderPlugin
         /// </summary>
         public void LoadPreviewImage()
         {
-            if(File.Exists(Location + "\\" + ThumbnailFile))
-            using (FileStream fs = new FileStream(Location + "\\" + ThumbnailFile, System.IO.FileMode.Open, FileAccess.Read))
+            if(File.Exists(Location + "\\" + Path.GetFileName(ThumbnailFile)))
+            using (FileStream fs = new FileStream(Location + "\\" + Path.GetFileName(ThumbnailFile), System.IO.FileMode.Open, FileAccess.Read))
             {
-                previewImage = Image.FromStream(fs);
+                // Obrázek čte ze svého proudu po celou dobu života, proto dostane kopii v paměti.
+                MemoryStream ms = new MemoryStream();
+                fs.CopyTo(ms);
+                previewImage = Image.FromStream(ms);
             }
         }
 
@@ -490,8 +493,8 @@ namespace FamilyDownloaderPlugin
             catch { }
             try
             {
-                if (System.IO.File.Exists(Location + "\\" + ThumbnailFile))
-                    System.IO.File.Delete(Location + "\\" + ThumbnailFile);
+                if (System.IO.File.Exists(Location + "\\" + Path.GetFileName(ThumbnailFile)))
+                    System.IO.File.Delete(Location + "\\" + Path.GetFileName(ThumbnailFile));
             }
             catch { }
             if (HasAttachment)

@@ -254,14 +254,18 @@ namespace FamilyDownloaderPlugin.Tests
         {
             var description = Path.Combine(catalog.Folder, "A101.xml");
             var original = File.ReadAllText(description);
+            // the second description names its thumbnail under a folder of the upload: the update still downloads it
+            var previews = Directory.CreateDirectory(Path.Combine(catalog.Folder, "upload", "12", "previews")).FullName;
+            File.Copy(Path.Combine(catalog.Folder, "upload", "12", "chair.png"), Path.Combine(previews, "chair.png"));
             try
             {
-                Run(Download("A101", null).Concat(new[] { On<FamilyManagerForm>(f => File.WriteAllText(description, original.Replace("Swivel office chair", "Chair with arms"))) })
+                Run(Download("A101", null).Concat(new[] { On<FamilyManagerForm>(f => File.WriteAllText(description, original.Replace("Swivel office chair", "Chair with arms").Replace(">chair.png<", ">previews/chair.png<"))) })
                     .Concat(Download("A101", null)).Concat(new[] { Click("btn_Close") }).ToArray());
             }
             finally
             {
                 File.WriteAllText(description, original);
+                Directory.Delete(previews, true);
             }
             var file = Path.Combine(Local, "FamilyDownloader.xml");
             var saved = File.ReadAllText(file);
@@ -282,6 +286,10 @@ namespace FamilyDownloaderPlugin.Tests
             Run(On<FamilyManagerForm>(f => File.Delete(Path.Combine(Local, "10", "11", "12", "A101.RFA"))), Click("btn_Insert"), Click("btn_Close"));
             Assert.Contains("The family file was not found", errors.ToString());
             Assert.Empty(Elements<Family>());
+            // missing on the web too, the family cannot be downloaded again, yet it stays in the catalogue
+            File.Move(Path.Combine(catalog.Folder, "A101.rfa"), Path.Combine(home, "A101.rfa"));
+            try { Run(Click("btn_Close")); } finally { File.Move(Path.Combine(home, "A101.rfa"), Path.Combine(catalog.Folder, "A101.rfa")); }
+            Assert.Single(Catalogue.SelectNodes("Plugin/Families/Family"));
             // a sheet as the active view: the family is loaded (downloaded again) but cannot be placed
             File.WriteAllText(Path.Combine(home, "sheet.xml"), File.ReadAllText("project.xml").Replace("activeView=\"2\"", "activeView=\"3\""));
             Open(Path.Combine(home, "sheet.xml"));
