@@ -132,11 +132,10 @@ namespace ScaleMinerPlugin
             {
                 parameter = paramForm.SelectedParameter;
 
-                DocumentSettingInfo setting = DocumentSettings.Where(p => p.FullName == document.PathName).FirstOrDefault() ?? NewProjects.Where(p => document.PathName.IsEmpty() && p.ProjectTitle == document.Title).FirstOrDefault();
+                DocumentSettingInfo setting = CurrentSettings;
                 if (setting.NotNull() == true)
                 {
                     setting.ParameterName = parameter.Name;
-                    CurrentSettings = setting;
                 }
                 else
                 {
