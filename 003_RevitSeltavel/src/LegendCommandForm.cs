@@ -1095,14 +1095,14 @@ namespace RevitSeltavel
                     {
                         labelAtributeElem = elems.First();
                     }
-                    Parameter par = labelAtributeElem.get_Parameter(BuiltInParameter.LEGEND_COMPONENT);
-                    bool setpar = par.Set(new ElementId(ElementID));
-
-                    par = labelAtributeElem.get_Parameter(BuiltInParameter.LEGEND_COMPONENT_VIEW);
-                    par.Set(-7);
-
                     if (labelAtributeElem != null)
                     {
+                        Parameter par = labelAtributeElem.get_Parameter(BuiltInParameter.LEGEND_COMPONENT);
+                        bool setpar = par.Set(new ElementId(ElementID));
+
+                        par = labelAtributeElem.get_Parameter(BuiltInParameter.LEGEND_COMPONENT_VIEW);
+                        par.Set(-7);
+
                         // Calculating the offset. The view should be placed at the origin, otherwise Seltavel crashes with MathException: vector is null (in CurveLoop.GetPlane() method)
                         BoundingBoxXYZ bb = labelAtributeElem.get_BoundingBox(asmDuplicateView);
                         XYZ pnt = (bb.Min + bb.Max) / 2;
@@ -1113,7 +1113,7 @@ namespace RevitSeltavel
 
 
                     FilteredElementCollector alsoCollector = asmDuplicateView.SelectAll(Document);
-                    alsoCollector.Exclude(labelAtributeElem.Id);
+                    if (labelAtributeElem != null) alsoCollector.Exclude(labelAtributeElem.Id);
                     alsoCollector.DeleteAll(Document);
 
                     viewCreationResult.ViewObject = docDuplicateView;

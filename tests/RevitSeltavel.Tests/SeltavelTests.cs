@@ -218,21 +218,19 @@ namespace RevitSeltavel.Tests
         {
             File.Delete(Preferences);
             int views = 0;
-            // a legend without a legend component cannot show the type
+            // the chosen title block is gone when the sheets are made, so each type's legend and schedule are removed
             Run(form =>
             {
                 views = new FilteredElementCollector(form.Document).OfType<View>().Count();
                 ChooseTypesAndColumns(form, "Height");
                 Choose(Find<ComboBox>(form, "cb_TitleBlocks"), "A1");
-                Find<Button>(form, "btn_Create").PerformClick();
-            }, document =>
-            {
-                using (var transaction = new Transaction(document, "Remove component"))
+                using (var transaction = new Transaction(form.Document, "Remove title block"))
                 {
                     transaction.Start();
-                    document.Delete(new ElementId(3));
+                    form.Document.Delete(new ElementId(21));
                     transaction.Commit();
                 }
+                Find<Button>(form, "btn_Create").PerformClick();
             });
             Assert.Equal(views, new FilteredElementCollector(Document).OfType<View>().Count());
             Assert.Contains("could not be generated for 2 type(s)", errors);
