@@ -378,38 +378,31 @@ namespace FamilyDownloaderPlugin
                         result = true;
                     }
                 }
+                else if (!exists) //Pokud neexistuje, stáhne se to nově
+                {
+                    result = false;
+                    if (this.DownloadFiles(outputfolder))
+                    {
+                        result = true;
+                    }
+                }
+                else if (!File.Exists(Location + "\\A" + ID.ToString() + ".RFA") || !File.Exists(Location + "\\" + Path.GetFileName(ThumbnailFile))) //Pokud chybí rfa nebo thumbnail, stáhne se to nově
+                {
+                    result = false;
+                    if (this.DownloadFiles(outputfolder))
+                    {
+                        result = true;
+                    }
+                }
                 else //Pokud existuje a je aktuální, vypusté se to
                 {
                     result = true;
                 }
-
-                if (!exists) //Pokud neexistuje, stáhne se to nově
-                {
-                    result = false;
-                    if (this.DownloadFiles(outputfolder))
-                    {
-                        result = true;
-                    }
-                }
-                else
-                {
-                    result = true;
-                }
-
-                if (!File.Exists(Location + "\\A" + ID.ToString() + ".RFA") || !File.Exists(Location + "\\" + Path.GetFileName(ThumbnailFile))) //Pokud chybí rfa nebo thumbnail, stáhne se to nově
-                {
-                    result = false;
-                    if (this.DownloadFiles(outputfolder))
-                    {
-                        result = true;
-                    }
-                }
-                else
-                {
-                    result = true;
-                }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                RevitApplication.ShowMessage("ErrorDownloadingFamily", true, new string[] { ex.Message });
+            }
 
             return result;
         }
