@@ -34,11 +34,10 @@ namespace RevitSeltavel.Tests
         Document Document { get { return ui.ActiveUIDocument.Document; } }
 
         /// <summary>Runs the command on the sample project; the form is answered by act and then closed. Returns the command's result.</summary>
-        Result Run(Action<LegendCommandForm> act, Action<Document> prepare = null)
+        Result Run(Action<LegendCommandForm> act)
         {
             ui = new UIApplication(new Autodesk.Revit.ApplicationServices.Application());
             ui.OpenAndActivateDocument("project.xml");
-            if (prepare != null) prepare(Document);
             Exception failure = null;
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
