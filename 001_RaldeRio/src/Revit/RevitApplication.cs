@@ -243,8 +243,8 @@ namespace RaldeRio.Revit
 			// Layout check runs first, then a stored "Lang" value overrides it either way, so a
 			// saved setting beats the installed keyboards.
 			isCzech = false;
-			RegistryKey key3 = Microsoft.Win32.Registry.CurrentUser;
-			using (RegistryKey key = key3.OpenSubKey(@"Keyboard Layout\Preload"))
+			RegistryKey currentUser = Microsoft.Win32.Registry.CurrentUser;
+			using (RegistryKey key = currentUser.OpenSubKey(@"Keyboard Layout\Preload"))
 			{
 				// Opening the Preload key returns null if it is missing: then no layout is listed.
 				string[] nazvyHodnot = key == null ? new string[0] : key.GetValueNames();
@@ -260,13 +260,13 @@ namespace RaldeRio.Revit
 			}
 
 			// Nastavení jazyka z registru 
-			key3 = Microsoft.Win32.Registry.CurrentUser;
+			currentUser = Microsoft.Win32.Registry.CurrentUser;
 			// CreateSubKey opens the settings key or creates it if absent, so this step writes to
 			// the registry on first run.
-			using (RegistryKey key = key3.CreateSubKey(@"Software\RaldeRio RevitTools"))
+			using (RegistryKey key = currentUser.CreateSubKey(@"Software\RaldeRio RevitTools"))
 			{
-				string[] nazvySlozek = key.GetValueNames();
-				if (nazvySlozek.Contains("Lang"))
+				string[] nazvyHodnot = key.GetValueNames();
+				if (nazvyHodnot.Contains("Lang"))
 				{
 					string hodnota = key.GetValue("Lang").ToString();
 					if (hodnota == "cs-CZ")

@@ -11,12 +11,7 @@ namespace RaldeRio.Revit
 	{
 		public static FilteredElementCollector SelectAll(this View view, Document document)
 		{
-			// These wall filters are built but never applied; the returned collector holds all
-			// elements owned by or visible in the view.
-			ElementClassFilter wallFilter = new ElementClassFilter(typeof(Wall), false);
-			ElementClassFilter wallTypeFilter = new ElementClassFilter(typeof(Wall), true);
-			LogicalOrFilter wallOrFilter = new LogicalOrFilter(wallFilter, wallTypeFilter);
-
+			// The returned collector holds all elements owned by or visible in the view.
 			FilteredElementCollector collector = new FilteredElementCollector(document, view.Id);
 			return collector;
 		}
@@ -55,12 +50,12 @@ namespace RaldeRio.Revit
 		/// </summary>
 		public static FilteredElementCollector SelectByBuiltInCategory(this View view, Document document, BuiltInCategory category)
 		{
-			ElementCategoryFilter areaCatergoryFilter =
+			ElementCategoryFilter categoryFilter =
 				new ElementCategoryFilter(category);
 
-			FilteredElementCollector areaCollector =
+			FilteredElementCollector collector =
 			  new FilteredElementCollector(document, view.Id);
-			return areaCollector.WherePasses(areaCatergoryFilter);
+			return collector.WherePasses(categoryFilter);
 		}
 
 		public static Element GetElementByID(this Document document, int id)
@@ -70,19 +65,19 @@ namespace RaldeRio.Revit
 
 		public static Element GetElementByName(this Document doc, Type targetType, string targetName)
 		{
-			Element name = null;
+			Element element = null;
 			// Any exception during the search is swallowed and null is returned, the same as when
 			// no element has that exact, case-sensitive name.
 			try
 			{
-				name = new FilteredElementCollector(doc)
+				element = new FilteredElementCollector(doc)
 					.OfClass(targetType)
 					.FirstOrDefault(e => e.Name.Equals(targetName));
 			}
 			catch
 			{
 			}
-			return name;
+			return element;
 		}
 
 		public static bool IsSuccesfull(this ViewCreationResult result)
@@ -178,7 +173,7 @@ namespace RaldeRio.Revit
 		{
 			// A null input gives null rather than an empty list.
 			if (set.NotNull())
-				return set.Cast<T>().Select((T p) => p).ToList();
+				return set.Cast<T>().ToList();
 			else
 				return null;
 		}
