@@ -87,7 +87,7 @@ namespace FamilyDownloaderPlugin
             }
 
             ApplicationTitle = GetResourceString("ProjectTitle");
-            HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
+            HelpUrl = LaunchingParameters["HelpUrl"].ConvertToString(false);
             return Result.Succeeded;
         }
     }

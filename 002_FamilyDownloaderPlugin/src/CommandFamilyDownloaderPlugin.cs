@@ -69,8 +69,6 @@ namespace FamilyDownloaderPlugin
         public static PushButton CreatePushButton(SplitButton ribbon, ContextualHelp help,
             string ctrlname, string text, string tooltip)
         {
-            var executing = System.Reflection.Assembly.GetExecutingAssembly();
-
             // Both overloads build their data here, so split-button and panel buttons get the same
             // tooltip, icon and help.
             var buttonData = CommandFamilyDownloaderPlugin.CreatePushButtonData(help, ctrlname, text, tooltip);
@@ -92,8 +90,6 @@ namespace FamilyDownloaderPlugin
         public static PushButton CreatePushButton(RibbonPanel ribbon, ContextualHelp help,
             string ctrlname, string text, string tooltip)
         {
-            var executing = System.Reflection.Assembly.GetExecutingAssembly();
-
             var buttonData = CommandFamilyDownloaderPlugin.CreatePushButtonData(help, ctrlname, text, tooltip);
 
             // AddItem returns a RibbonItem, and the cast gives null if it is not a PushButton.

@@ -460,7 +460,6 @@ namespace FamilyDownloaderPlugin
         // The first sort is ascending and every later click flips the direction, even on a
         // different column. For example, Name gives ASC, then Manufacturer gives DESC.
         IsSortAscending = (SortColumn == null || !IsSortAscending);
-        string sortdirection = IsSortAscending ? "ASC" : "DESC";
         // This rebinds the full family list, so any category or search filter is dropped until the
         // next node selection or search.
         FamilyBindingSource.DataSource = Manager.Families.AsQueryable<RfaFamily>().OrderByField(newColumn.DataPropertyName, IsSortAscending).ToList<RfaFamily>();
