@@ -81,7 +81,7 @@ namespace RevitSeltavel
         public TitleBlock SelectedTitleBlock { get { return cb_TitleBlocks.SelectedItem as TitleBlock; } }
         public View SourceView { get; private set; }
         public XmlDocument PreferencesXml { get; private set; }
-        public string PreferencesFileName { get { return OperatingFolder + "\\LegendGenerationPreferences.csxml"; } }
+        public string PreferencesFileName { get { return OperatingFolder + "\\" + LegendPreferencesFileName; } }
         public TypeParameter SelectedFilterByParameter { get { return cb_FilterBy.SelectedItem as TypeParameter; } }
         public TypeParameter SelectedGroupByParameter { get { return cb_GroupBy.SelectedItem as TypeParameter; } }
         public List<ScheduleOperatorInfo> Operators { get; private set; }
@@ -489,16 +489,16 @@ namespace RevitSeltavel
 
         public void PrepareEnvironment()
         {
-            var odf = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-            odf += "\\RaldeRio\\";
-            var odfdi = new DirectoryInfo(odf);
-            if (!odfdi.Exists) { odfdi.Create(); }
+            var path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+            path += "\\RaldeRio\\";
+            var di = new DirectoryInfo(path);
+            if (!di.Exists) { di.Create(); }
 
-            odf += "Legend Generator\\";
-            odfdi = new DirectoryInfo(odf);
-            if (!odfdi.Exists) { odfdi.Create(); }
+            path += "Legend Generator\\";
+            di = new DirectoryInfo(path);
+            if (!di.Exists) { di.Create(); }
 
-            OperatingFolder = odfdi.FullName;
+            OperatingFolder = di.FullName;
         }
 
         public void LoadDataFromProject()
@@ -686,7 +686,7 @@ namespace RevitSeltavel
         {
             TitleBlocks = new List<TitleBlock>();
 
-            Element stampSymbol = GetStampSymbol();
+            GetStampSymbol();
 
             var collector = new FilteredElementCollector(Document);
 
@@ -754,7 +754,6 @@ namespace RevitSeltavel
             }
 
             listbox_SubCategory.DataSource = TypeSubCategories;
-            listbox_SubCategory.DataSource = TypeSubCategories;
             listbox_SubCategory.DisplayMember = "Name";
             listbox_SubCategory.ValueMember = "TypeID";
             listbox_SubCategory.SelectedValueChanged -= new EventHandler(lb_SubCategory_SelectedValueChanged);
@@ -792,7 +791,7 @@ namespace RevitSeltavel
             if (SelectedTypeSubCategory.IsNull()) return;
             RefreshInstanceParameter(SelectedTypeCategory.ID);
 
-            string stemp;
+            string fieldName;
             List<SchedulableField> schedulableFields;
             using (Transaction trans = new Transaction(Document, "PreCreating Schedule - getting schedulable fields"))
             {
@@ -831,11 +830,11 @@ namespace RevitSeltavel
 
                     foreach (SchedulableField field in schedulableFields)
                     {
-                        stemp = field.GetName(Document);
+                        fieldName = field.GetName(Document);
 
                         if (field.FieldType == ScheduleFieldType.Count)
                         {
-                            TypeParameter tp = new TypeParameter(stemp, field.ParameterId.IntegerValue.ToString() + "_" + stemp, field.ParameterId.IntegerValue);
+                            TypeParameter tp = new TypeParameter(fieldName, field.ParameterId.IntegerValue.ToString() + "_" + fieldName, field.ParameterId.IntegerValue);
                             tp.IsComputed = true;
 
                             if (!TypeParameters.Any(u => u.UniqueID == tp.UniqueID))
@@ -849,9 +848,9 @@ namespace RevitSeltavel
                         }
                         if (symbol.Parameters.OfType<Parameter>().Where(p => p.Id.IntegerValue == field.ParameterId.IntegerValue).ToList().Count > 0)
                         {
-                            TypeParameter tp = new TypeParameter(stemp, field.ParameterId.IntegerValue.ToString() + "_" + stemp, field.ParameterId.IntegerValue);
+                            TypeParameter tp = new TypeParameter(fieldName, field.ParameterId.IntegerValue.ToString() + "_" + fieldName, field.ParameterId.IntegerValue);
                             tp.IsModel = true;
-                            var par = symbol.get_Parameter(stemp);
+                            var par = symbol.get_Parameter(fieldName);
                             if (par.NotNull())
                             {
                                 tp.DataType = par.StorageType.ToString();
@@ -873,7 +872,7 @@ namespace RevitSeltavel
                         {
                             if (par.Id.IntegerValue == field.ParameterId.IntegerValue)
                             {
-                                TypeParameter tp = new TypeParameter(stemp, field.ParameterId.IntegerValue.ToString() + "_" + stemp, field.ParameterId.IntegerValue);
+                                TypeParameter tp = new TypeParameter(fieldName, field.ParameterId.IntegerValue.ToString() + "_" + fieldName, field.ParameterId.IntegerValue);
                                 tp.IsModel = true;
 
                                 if (!TypeParameters.Any(u => u.UniqueID == tp.UniqueID))
@@ -1065,16 +1064,14 @@ namespace RevitSeltavel
                 ElementId duplicatedViewId = SourceView.Duplicate(ViewDuplicateOption.WithDetailing);
                 View docDuplicateView = Document.GetElement(duplicatedViewId) as View;
                 docDuplicateView.DetailLevel = ViewDetailLevel.Fine;
-                View asmDuplicateView = docDuplicateView;
                 viewCreationResult.ViewObject = docDuplicateView;
-                double legendScaleCoeff = 1.0 / asmDuplicateView.Scale * 50.0;
                 Element legendElement = RevitExtensions.GetElementByID(Document, ElementID);
 
                 try
                 {
                     double rcount = 0;
 
-                    string s = cb_TypeCategory.Text + " - " + legendElement.Name;
+                    string legendName = cb_TypeCategory.Text + " - " + legendElement.Name;
 
                     string fromCatText = cb_TypeCategory.Text + " - " + legendElement.Name;
                     double legendCount = 1;
@@ -1082,14 +1079,14 @@ namespace RevitSeltavel
                     {
                         ElementCategoryFilter filter = new ElementCategoryFilter(BuiltInCategory.OST_Views);
                         FilteredElementCollector collector = new FilteredElementCollector(Document);
-                        rcount = collector.WherePasses(filter).OfType<View>().Where(p => p.Name == s).Count();
-                        if (rcount > 0) s = fromCatText + legendCount.ToString();
+                        rcount = collector.WherePasses(filter).OfType<View>().Where(p => p.Name == legendName).Count();
+                        if (rcount > 0) legendName = fromCatText + legendCount.ToString();
                         legendCount++;
                     } while (rcount > 0);
                     // ^^ cycle to create the label of the legend.
 
-                    asmDuplicateView.Name = s;
-                    var elems = asmDuplicateView.SelectByBuiltInCategory(Document, BuiltInCategory.OST_LegendComponents);
+                    docDuplicateView.Name = legendName;
+                    var elems = docDuplicateView.SelectByBuiltInCategory(Document, BuiltInCategory.OST_LegendComponents);
                     Element labelAtributeElem = null;
                     if (elems.Count() > 0)
                     {
@@ -1098,21 +1095,21 @@ namespace RevitSeltavel
                     if (labelAtributeElem != null)
                     {
                         Parameter par = labelAtributeElem.get_Parameter(BuiltInParameter.LEGEND_COMPONENT);
-                        bool setpar = par.Set(new ElementId(ElementID));
+                        par.Set(new ElementId(ElementID));
 
                         par = labelAtributeElem.get_Parameter(BuiltInParameter.LEGEND_COMPONENT_VIEW);
                         par.Set(-7);
 
                         // Calculating the offset. The view should be placed at the origin, otherwise Seltavel crashes with MathException: vector is null (in CurveLoop.GetPlane() method)
-                        BoundingBoxXYZ bb = labelAtributeElem.get_BoundingBox(asmDuplicateView);
+                        BoundingBoxXYZ bb = labelAtributeElem.get_BoundingBox(docDuplicateView);
                         XYZ pnt = (bb.Min + bb.Max) / 2;
                         labelAtributeElem.Location.Move(new XYZ(-pnt.X, -pnt.Y, -pnt.Z));
-                        bb = labelAtributeElem.get_BoundingBox(asmDuplicateView);
+                        bb = labelAtributeElem.get_BoundingBox(docDuplicateView);
                         maxY = bb.Max.Y;
                     }
 
 
-                    FilteredElementCollector alsoCollector = asmDuplicateView.SelectAll(Document);
+                    FilteredElementCollector alsoCollector = docDuplicateView.SelectAll(Document);
                     if (labelAtributeElem != null) alsoCollector.Exclude(labelAtributeElem.Id);
                     alsoCollector.DeleteAll(Document);
 
@@ -1297,8 +1294,6 @@ namespace RevitSeltavel
                     ViewSheet sheet = ViewSheet.Create(Document, SelectedTitleBlock.ElementID);
                     sheet.Name = legendResult.Name + " - výkres";
 
-                    Element cane = Document.GetElement(scheduleResult.ElementID);
-
                     if (Viewport.CanAddViewToSheet(Document, sheet.Id, legendResult.ElementID))
                     {
                         BoundingBoxUV bbxuv = sheet.Outline;
@@ -1342,7 +1337,7 @@ namespace RevitSeltavel
                     using (Transaction transaction = new Transaction(Document))
                     {
                         transaction.Start("Load Family");
-                        Document.LoadFamily(RevitApplication.PluginWorkingFolder + "\\Files\\" + "RaldeRio - Legenda typu - razítko.rfa", out family);
+                        Document.LoadFamily(RevitApplication.PluginWorkingFolder + "\\Files\\" + StampFamilyName + ".rfa", out family);
                         if (family.NotNull())
                         {
                             ElementId symbolid = family.GetFamilySymbolIds().FirstOrDefault();
@@ -1366,7 +1361,6 @@ namespace RevitSeltavel
 
         public void RefreshInstanceParameter(int catID)
         {
-            BuiltInCategory category = (BuiltInCategory)(Enum.Parse(typeof(BuiltInCategory), catID.ToString()));
             AddSharedParameterToCategory(RevitApplication.PluginWorkingFolder, LegendInstanceTypeNameParameter);
             using (Transaction trans = new Transaction(Document, "Instances - refreshing values of parameter LegendInstanceTypeName"))
             {
@@ -1374,7 +1368,6 @@ namespace RevitSeltavel
                 ElementCategoryFilter filter = new ElementCategoryFilter(new ElementId(catID));
                 FilteredElementCollector elementCollector = new FilteredElementCollector(Document);
                 elementCollector.WherePasses(filter);
-                int scheduleCount = 0;
                 foreach (Element element in elementCollector)
                 {
                     if (element is FamilySymbol)
@@ -1417,7 +1410,7 @@ namespace RevitSeltavel
             }
             if (!ValidateFilter(true)) { return; }
 
-            var problemWinth = new List<string>();
+            var failedTypes = new List<string>();
 
             foreach (var selecteditem in listbox_SubCategory.SelectedItems)
             {
@@ -1439,30 +1432,30 @@ namespace RevitSeltavel
                             {
                                 legendResult.RemoveViewIfExists(Document);
                                 scheduleResult.RemoveViewIfExists(Document);
-                                problemWinth.Add(selectedtype.Name);
+                                failedTypes.Add(selectedtype.Name);
                             }
                         }
                         else
                         {
                             legendResult.RemoveViewIfExists(Document);
-                            problemWinth.Add(selectedtype.Name);
+                            failedTypes.Add(selectedtype.Name);
                         }
                     }
                     else
                     {
-                        problemWinth.Add(selectedtype.Name);
+                        failedTypes.Add(selectedtype.Name);
                     }
                 }
             }
 
-            if (problemWinth.Count > 0)
+            if (failedTypes.Count > 0)
             {
                 string s = "";
-                foreach (string ss in problemWinth)
+                foreach (string ss in failedTypes)
                 {
                     s += (ss + "\r\n");
                 }
-                SeltavelApplication.ShowMessage("ErrorGeneratingResults", true, problemWinth.Count.ToString(), s);
+                SeltavelApplication.ShowMessage("ErrorGeneratingResults", true, failedTypes.Count.ToString(), s);
             }
         }
 
@@ -1529,10 +1522,10 @@ namespace RevitSeltavel
                 if (!fi.Exists)
                 {
                     fi.Create().Dispose();
-                    var temp = "# This is a Revit shared parameter file.\r\n" + "# Do not edit manually.\r\n" + "*META\tVERSION\tMINVERSION\r\n" + "META\t2\t1\r\n" + "*GROUP\tID\tNAME\r\n" + "*PARAM\tGUID\tNAME\tDATATYPE\tDATACATEGORY\tGROUP\tVISIBLE\tDESCRIPTION\tUSERMODIFIABLE\r\n";
+                    var header = "# This is a Revit shared parameter file.\r\n" + "# Do not edit manually.\r\n" + "*META\tVERSION\tMINVERSION\r\n" + "META\t2\t1\r\n" + "*GROUP\tID\tNAME\r\n" + "*PARAM\tGUID\tNAME\tDATATYPE\tDATACATEGORY\tGROUP\tVISIBLE\tDESCRIPTION\tUSERMODIFIABLE\r\n";
                     using (StreamWriter sw = fi.AppendText())
                     {
-                        sw.Write(temp);
+                        sw.Write(header);
                         sw.Close();
                     }
                 }
@@ -1540,7 +1533,7 @@ namespace RevitSeltavel
                 Document.Application.SharedParametersFilename = filename;
                 DefinitionFile defintionFile = Document.Application.OpenSharedParameterFile();
                 var groups = defintionFile.Groups;
-                var raldeRioDefinitionGroups = groups.OfType<DefinitionGroup>().Where(p21 => p21.Name == "RaldeRio").ToList();
+                var raldeRioDefinitionGroups = groups.OfType<DefinitionGroup>().Where(p => p.Name == "RaldeRio").ToList();
                 DefinitionGroup raldeRioDefintionGroup = null;
                 if (raldeRioDefinitionGroups.Count == 0)
                 {

@@ -23,7 +23,7 @@ namespace RevitSeltavel
     /// </summary>
     [Regeneration(RegenerationOption.Manual)]
     [Transaction(TransactionMode.Manual)]
-    public class SeltavelApplication : global::RaldeRio.Revit.RevitApplication, IExternalApplication
+    public class SeltavelApplication : RevitApplication, IExternalApplication
     {
         static ResourceManager m_localizationManager;
         /// <summary>
@@ -283,7 +283,7 @@ namespace RevitSeltavel
             ApplicationTitle = GetResourceString("ProjectTitle");
             // The indexer throws KeyNotFoundException when "HelpUrl" is missing from the launch
             // parameters, so callers must supply it.
-            HelpUrl = RevitApplication.HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
+            HelpUrl = RevitApplication.HelpUrl = LaunchingParameters["HelpUrl"].ConvertToString(false);
             return Result.Succeeded;
         }
     }
