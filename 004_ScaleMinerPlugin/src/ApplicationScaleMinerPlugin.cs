@@ -109,7 +109,7 @@ namespace ScaleMinerPlugin
             catch (Exception ex)
             {
                 TaskDialog.Show("Ribbon fail", ex.ToString());
-                return Result.Failed; ;
+                return Result.Failed;
             }
         }
 
@@ -280,12 +280,12 @@ namespace ScaleMinerPlugin
 
             // The last argument must be the full type name of the command class inside the
             // assembly at PluginWorkingPath.
-            PushButtonData buttonDataLegend = new PushButtonData("RevitProjectTemplateButton",
+            PushButtonData buttonData = new PushButtonData("RevitProjectTemplateButton",
                 GetResourceString("PushButtonTitle"), PluginWorkingPath, "ScaleMinerPlugin.CommandScaleMinerPlugin");
-            buttonDataLegend.LargeImage = new BitmapImage(new Uri(PluginWorkingFolder + "\\Files\\ButtonScaleMinerPlugin.png"));
-            buttonDataLegend.ToolTip = GetResourceString("RibbonButtonLegendToolTip");
-            buttonDataLegend.SetContextualHelp(contextHelp);
-            ribbonPanel.AddItem(buttonDataLegend);
+            buttonData.LargeImage = new BitmapImage(new Uri(PluginWorkingFolder + "\\Files\\ButtonScaleMinerPlugin.png"));
+            buttonData.ToolTip = GetResourceString("RibbonButtonLegendToolTip");
+            buttonData.SetContextualHelp(contextHelp);
+            ribbonPanel.AddItem(buttonData);
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace ScaleMinerPlugin
             ApplicationTitle = GetResourceString("ProjectTitle");
             // paramDict must contain "HelpUrl". The lookup sits outside the try, so a missing key
             // escapes as an exception.
-            HelpUrl = RevitApplication.HelpUrl = ((Dictionary<string, object>)LaunchingParameters)["HelpUrl"].ConvertToString(false);
+            HelpUrl = RevitApplication.HelpUrl = LaunchingParameters["HelpUrl"].ConvertToString(false);
 
             // add document opened, created and saving-as events
             application.ControlledApplication.DocumentOpened += ControlledApplication_DocumentOpened;
@@ -367,7 +367,7 @@ namespace ScaleMinerPlugin
             catch (Exception ex)
             {
                 TaskDialog.Show("Ribbon fail", ex.ToString());
-                return Result.Failed; ;
+                return Result.Failed;
             }
         }
     }

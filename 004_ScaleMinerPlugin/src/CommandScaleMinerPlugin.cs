@@ -39,7 +39,6 @@ namespace ScaleMinerPlugin
         /// </summary>
         public static PushButton CreatePushButton(SplitButton ribbon, ContextualHelp help, string ctrlname, string text, string tooltip)
         {
-            Assembly assembly = Assembly.GetExecutingAssembly();
             PushButtonData pushButtonData = CreatePushButtonData(help, ctrlname, text, tooltip);
             PushButton pushButton = ribbon.AddPushButton(pushButtonData);
             return pushButton;
@@ -50,7 +49,6 @@ namespace ScaleMinerPlugin
         /// </summary>
         public static PushButton CreatePushButton(RibbonPanel ribbon, ContextualHelp help, string ctrlname, string text, string tooltip)
         {
-            Assembly assembly = Assembly.GetExecutingAssembly();
             PushButtonData pushButtonData = CreatePushButtonData(help, ctrlname, text, tooltip);
             PushButton pushButton = ribbon.AddItem(pushButtonData) as PushButton;
             return pushButton;
