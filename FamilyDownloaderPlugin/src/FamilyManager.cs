@@ -112,9 +112,8 @@ namespace FamilyDownloaderPlugin
             XmlNode categories = Xml.SelectSingleNode("Plugin/Categories");
             XmlNode familiesNode = Xml.SelectSingleNode("Plugin/Families");
 
-            foreach (var c in categories.ChildNodes)
+            foreach (XmlNode node in categories.ChildNodes)
             {
-                XmlNode node = (XmlNode)c;
                 // A node that fails to parse is skipped silently, so a single bad entry does not
                 // stop the rest of the catalog from loading.
                 try
@@ -127,9 +126,8 @@ namespace FamilyDownloaderPlugin
                 }
             }
 
-            foreach(var f in familiesNode.ChildNodes)
+            foreach(XmlNode node in familiesNode.ChildNodes)
             {
-                XmlNode node = (XmlNode)f;
                 try
                 {
                     RfaFamily family = new RfaFamily(node, this, true);
