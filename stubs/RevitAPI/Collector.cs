@@ -34,19 +34,9 @@ namespace Autodesk.Revit.DB
     {
         readonly Type type;
 
-        public ElementClassFilter(Type type) : this(type, false) { }
-        public ElementClassFilter(Type type, bool inverted) : base(inverted) { this.type = type; }
+        public ElementClassFilter(Type type) : base(false) { this.type = type; }
 
         internal override bool Passes(Element element) { return type.IsInstanceOfType(element); }
-    }
-
-    public partial class LogicalOrFilter : ElementFilter
-    {
-        readonly ElementFilter[] filters;
-
-        public LogicalOrFilter(ElementFilter filter1, ElementFilter filter2) : base(false) { filters = new[] { filter1, filter2 }; }
-
-        internal override bool Passes(Element element) { return filters.Any(f => f.PassesFilter(element)); }
     }
 
     public partial class FilteredElementCollector : IEnumerable<Element>
